@@ -3,9 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Web;
 using System.Security.Cryptography;
-using USDashboardUtilities.DBInterface;
-using USPDHUBModels.Models;
-using USPDHUBUtilities.Utilities;
 
 namespace SOLLANOR
 {

@@ -3,7 +3,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Data;
-using SOLLANOR.DataAccessObjects;
 
 #endregion
 

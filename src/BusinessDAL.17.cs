@@ -27,6 +27,24 @@ namespace SOLLANOR
         /// </summary>
         public partial class OrderDetails
         {
+            private Nullable<int> ca;
+            private decimal cb;
+            private decimal cc;
+            private decimal cd;
+            private string ce;
+            private int cf;
+            private decimal cg;
+            private Nullable<int> ch;
+            private Nullable<int> ci;
+            private Nullable<int> cj;
+            private bool ck;
+            private string cl;
+            private int cm;
+            private string cn;
+            private int co;
+            private Nullable<int> cp;
+            private bool cq;
+
             /// <summary>
             /// SUBSCRIPTION ID in Case of RENEWAL
             /// </summary>

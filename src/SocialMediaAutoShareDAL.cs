@@ -14,7 +14,7 @@ namespace SOLLANOR
             // Every method here takes a pooled connection and hands it back in finally, so it is
             // released on both success and failure. Taking a connection without reaching the
             // finally block would leak it.
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 // The command and adapter are never disposed; only the connection is released.
@@ -42,12 +42,12 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
         public static void InsertFacebookPagesData(string fbPageID, string fbPageName, string fbProfileID, string extendedPageToken, bool isDefault, int ProfileID)
         {
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 SqlCommand cmd = new SqlCommand("Usp_InsertFBPagesData", conn);
@@ -66,7 +66,7 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
         /// <summary>
@@ -77,7 +77,7 @@ namespace SOLLANOR
 
             // Returns an empty table rather than null when the profile has no stored data.
             DataTable dtInfo = new DataTable();
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
 
@@ -99,7 +99,7 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
 
@@ -113,7 +113,7 @@ namespace SOLLANOR
         {
             string pageAccessToken = string.Empty;
 
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
 
@@ -131,7 +131,7 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
 
@@ -141,7 +141,7 @@ namespace SOLLANOR
         /// </summary>
         public static void InsertTwitterData(string twrToken, string pin, string userName, bool isAutoPost, int userId, int createdUserId, int profileID)
         {
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 SqlCommand cmd = new SqlCommand("Usp_InsertTwitterData", conn);
@@ -161,14 +161,14 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
 
         }
         public static DataTable GetTwitterDataByUserID(int profileID)
         {
             DataTable dtInfo = new DataTable();
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 SqlCommand cmd = new SqlCommand("Usp_GetTwitterDataByUserID", conn);
@@ -184,7 +184,7 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
         /// <summary>
@@ -193,7 +193,7 @@ namespace SOLLANOR
         /// </summary>
         public static void DeleteSocialMediaData(int userID, string mediaType)
         {
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 SqlCommand cmd = new SqlCommand("Usp_DeleteSocialUserData", conn);
@@ -208,7 +208,7 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
         /// <summary>
@@ -217,7 +217,7 @@ namespace SOLLANOR
         /// </summary>
         public static void SetDefaultFBWall(string ID, bool updateFlag, string type, string pageID)
         {
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 SqlCommand cmd = new SqlCommand("Usp_UpdateFlagData", conn);
@@ -234,7 +234,7 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
         /// <summary>
@@ -243,7 +243,7 @@ namespace SOLLANOR
         /// </summary>
         public static void SetDefaultTwitterWall(int userID, bool isAutoShare)
         {
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 SqlCommand cmd = new SqlCommand("Usp_TwitterUpdateFlagData", conn);
@@ -258,7 +258,7 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
         /// <summary>
@@ -267,7 +267,7 @@ namespace SOLLANOR
         public static DataTable GetSharedMediaHistory(int UserID)
         {
             DataTable dtInfo = new DataTable();
-            SqlConnection conn = DataAccess.ConnectionManager.Instance.GetSQLConnection();
+            SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 SqlCommand cmd = new SqlCommand("USP_SharedMediaHistory", conn);
@@ -283,7 +283,7 @@ namespace SOLLANOR
             }
             finally
             {
-                DataAccess.ConnectionManager.Instance.ReleaseSQLConnection(conn);
+                ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
         }
     }
