@@ -258,6 +258,9 @@ namespace SqlServerStandIn
                     command.Parameters.Add(new NpgsqlParameter { Value = p.Value ?? DBNull.Value });
                     arguments.Add("\"" + function.ArgumentNames[index] + "\" => $" + command.Parameters.Count + "::" + function.ArgumentTypes[index]);
                 }
+                for (int i = 0; i < function.ArgumentNames.Length - function.Defaults; i++)
+                    if (!parameters.Any(p => !p.Default && function.ArgumentIndex(p.Key) == i))
+                        throw new StandInException("Procedure or function '" + name + "' expects parameter '@" + function.ArgumentNames[i].Substring(function.ArgumentNames[i].StartsWith("p_") ? 2 : 0) + "', which was not supplied.");
                 string call = "public.\"" + function.Name + "\"(" + string.Join(", ", arguments) + ")";
                 command.CommandText = function.ReturnsVoid ? "select " + call : "select * from " + call;
 
@@ -337,6 +340,7 @@ namespace SqlServerStandIn
         public string Name;
         public string[] ArgumentNames;
         public string[] ArgumentTypes;
+        public int Defaults;
         public bool ReturnsVoid, ReturnsCursors;
 
         public static PgFunction Find(NpgsqlConnection pg, string name)
@@ -345,7 +349,7 @@ namespace SqlServerStandIn
                     array(select a.n from unnest(coalesce(p.proargnames, array[]::text[])) with ordinality a(n, i)
                           where p.proargmodes is null or p.proargmodes[a.i] in ('i', 'b', 'v')),
                     array(select format_type(t, null) from unnest(p.proargtypes::oid[]) with ordinality x(t, i) order by i),
-                    p.prorettype = 'void'::regtype, p.prorettype = 'refcursor'::regtype
+                    p.prorettype = 'void'::regtype, p.prorettype = 'refcursor'::regtype, p.pronargdefaults::int
                 from pg_proc p join pg_namespace n on n.oid = p.pronamespace
                 where n.nspname = 'public' and lower(p.proname) = lower($1)";
             using (var command = new NpgsqlCommand(sql, pg))
@@ -361,6 +365,7 @@ namespace SqlServerStandIn
                         ArgumentTypes = reader.GetFieldValue<string[]>(2),
                         ReturnsVoid = reader.GetBoolean(3),
                         ReturnsCursors = reader.GetBoolean(4),
+                        Defaults = reader.GetInt32(5),
                     };
                 }
             }
