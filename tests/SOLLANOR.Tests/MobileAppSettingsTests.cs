@@ -44,10 +44,11 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
-        public void AProcedureTheDatabaseLacksReachesTheCallerWithTheServersMessage()
+        public void AServerErrorReachesTheCallerWithTheServersMessage()
         {
-            var ex = Assert.Throws<Exception>(() => BusinessDAL.GetAllMainIndustryCategories());
-            Assert.Contains("usp_GetMainIndustryCategories", ex.Message);
+            // A null keyword is not sent, and the procedure has no default for it.
+            var ex = Assert.Throws<Exception>(() => MobileAppSettings.GetSearchResult(null, "Retail"));
+            Assert.Contains("expects parameter '@Keyword', which was not supplied", ex.Message, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -20,5 +20,12 @@ create table business_profiles (
     membership int,
     isactive boolean not null default true,
     verificationtype varchar(50),
+    contactname varchar(200),
+    bdays varchar(200),
+    bhours varchar(200),
+    extenction varchar(20),
+    fax varchar(50),
+    logopath varchar(1000),
+    timezone_id int,
     createddate timestamp not null default now()
 );

@@ -20,5 +20,6 @@ create table users (
     zipcode varchar(20),
     phone varchar(50),
     isfree boolean not null default false,
+    vertical varchar(100),
     createddate timestamp not null default now()
 );
