@@ -16,6 +16,10 @@ create table business_profiles (
     phone1 varchar(50),
     searchcities varchar(1000),
     searchstates varchar(1000),
+    searchcity_state varchar(2000),
+    searchzipcodes varchar(2000),
+    affiliateprofileid int,
+    leadcode varchar(100),
     status varchar(50),
     membership int,
     isactive boolean not null default true,
@@ -27,5 +31,7 @@ create table business_profiles (
     fax varchar(50),
     logopath varchar(1000),
     timezone_id int,
+    generaltabprofileid int,
+    profile_code varchar(200),
     createddate timestamp not null default now()
 );

@@ -8,3 +8,8 @@ create table categories (
 
 insert into categories (categoryname) values
     ('Restaurants'), ('Retail'), ('Health'), ('Education'), ('Services'), ('Government');
+
+-- Industries: the subcategories of the main categories.
+insert into categories (categoryname, parentid)
+select v.name, c.categoryid from (values ('Bakeries', 'Restaurants'), ('Pharmacies', 'Health'))
+    as v(name, parent) join categories c on c.categoryname = v.parent;

@@ -25,6 +25,7 @@ create table profile_orders (
     ccnumber varchar(50),
     ccfirstname varchar(200),
     cclastname varchar(200),
+    ccname varchar(200),
     ccmonth int,
     ccyear int,
     ctype varchar(50),
