@@ -10,5 +10,6 @@ create table generaltab_invitations (
     userid int,
     uniqueid varchar(100),
     status varchar(50),
+    receiveprofileid int,
     createddate timestamp not null default now()
 );

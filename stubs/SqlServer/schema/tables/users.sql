@@ -21,5 +21,8 @@ create table users (
     phone varchar(50),
     isfree boolean not null default false,
     vertical varchar(100),
+    activation_code varchar(100),
+    forumusername varchar(200),
+    istestaccount boolean not null default false,
     createddate timestamp not null default now()
 );
