@@ -30,7 +30,6 @@ create table business_profiles (
     extenction varchar(20),
     fax varchar(50),
     logopath varchar(1000),
-    timezone_id int,
     generaltabprofileid int,
     profile_code varchar(200),
     createddate timestamp not null default now()
