@@ -1,0 +1,25 @@
+-- A business profile's updates (news items); status: active; orderno: the display order.
+create table business_updates (
+    updateid serial primary key,
+    profileid int,
+    updatename varchar(1000),
+    updatetitle varchar(1000),
+    updatetext text,
+    updatetype varchar(200),
+    status boolean not null default true,
+    ispublished boolean not null default false,
+    ispublic boolean not null default false,
+    publish_date timestamp,
+    published_by int,
+    edithtml text,
+    listdescription text,
+    exdate timestamp,
+    iscall boolean not null default false,
+    iscontactus boolean not null default false,
+    isdesktoppoc boolean not null default false,
+    orderno int not null default 0,
+    createduser int,
+    createddate timestamp not null default now(),
+    modifieduser int,
+    modifieddate timestamp
+);
