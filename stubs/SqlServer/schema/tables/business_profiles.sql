@@ -32,5 +32,10 @@ create table business_profiles (
     logopath varchar(1000),
     generaltabprofileid int,
     profile_code varchar(200),
-    createddate timestamp not null default now()
+    profilesecondurl varchar(1000),
+    latitude1 double precision,
+    longitude1 double precision,
+    onlinebusiness boolean not null default false,
+    createddate timestamp not null default now(),
+    timezoneid int
 );
