@@ -1,0 +1,28 @@
+-- Contacts of a call or private app button (usermoduleid): the people its alerts and invitations go to.
+create table call_index_contacts (
+    contactid serial primary key,
+    usermoduleid int,
+    profileid int,
+    userid int,
+    firstname varchar(200),
+    lastname varchar(200),
+    emailid varchar(200),
+    companyname varchar(500),
+    address varchar(1000),
+    city varchar(200),
+    state varchar(200),
+    zipcode varchar(20),
+    landline varchar(50),
+    mobilenumber varchar(50),
+    faxnumber varchar(50),
+    position varchar(200),
+    title varchar(200),
+    organization varchar(500),
+    isallowedtosendivitation boolean not null default true,
+    isemail_sms_unsubscribe boolean not null default false,
+    isactive boolean not null default true,
+    isdeleted boolean not null default false,
+    createduser int,
+    createddate timestamp not null default now(),
+    modifieddate timestamp
+);

@@ -1,0 +1,28 @@
+-- Items of custom add-ons: custommoduleid the app button (user_custom_modules.usermoduleid), moduleid the form it was made from.
+create table custom_items (
+    customid serial primary key,
+    profile_id int,
+    user_id int,
+    custommoduleid int,
+    moduleid int,
+    bulletin_title varchar(1000),
+    bulletin_html text,
+    bulletin_xml text,
+    bulletin_category varchar(500),
+    isarchive boolean not null default false,
+    iscall boolean not null default false,
+    isphotocapture boolean not null default false,
+    iscontactus boolean not null default false,
+    expiration_date timestamp,
+    ispublished boolean not null default false,
+    publish_date timestamp,
+    published_by int,
+    printerhtml text,
+    customxml text,
+    listdescription text,
+    orderno int not null default 0,
+    created_user int,
+    createddate timestamp not null default now(),
+    modified_user int,
+    modifieddate timestamp
+);
