@@ -27,5 +27,6 @@ create table calendars (
     createduser int,
     modifieduserid int,
     createddate timestamp not null default now(),
-    modifieddate timestamp
+    modifieddate timestamp,
+    shortenurl varchar(1000)
 );

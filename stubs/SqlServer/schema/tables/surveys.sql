@@ -16,5 +16,6 @@ create table surveys (
     createduserid int,
     modifieduserid int,
     createddate timestamp not null default now(),
-    modifieddate timestamp
+    modifieddate timestamp,
+    shortenurl varchar(1000)
 );
