@@ -66,5 +66,7 @@ create table business_profiles (
     linkdinlink varchar(1000),
     twitterlink varchar(1000),
     youtubelink varchar(1000),
-    instagramlink varchar(1000)
+    instagramlink varchar(1000),
+    isbrandedapp boolean not null default false,
+    uniquecode varchar(100)
 );

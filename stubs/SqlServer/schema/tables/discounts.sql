@@ -1,4 +1,4 @@
--- Discount codes; a code applies while active and not past its expiry date.
+-- Discount codes; a code applies while active and not past its expiry date, to the plan priceplan (any where null).
 create table discounts (
     discountid serial primary key,
     disccode varchar(100) not null,
@@ -6,5 +6,10 @@ create table discounts (
     discpercent numeric(5, 2) not null default 0,
     expirydate date,
     isactive boolean not null default true,
-    createddate timestamp not null default now()
+    createddate timestamp not null default now(),
+    priceplan varchar(200)
 );
+
+-- Sample codes; no DAL method writes discount codes.
+insert into discounts (disccode, discamount) values ('SAMPLE10', 10.00);
+insert into discounts (disccode, discpercent, priceplan) values ('SAMPLEPLAN20', 20.00, 'Premium');

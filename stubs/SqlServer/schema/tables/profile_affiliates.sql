@@ -5,5 +5,6 @@ create table profile_affiliates (
     affiliateid int not null,
     userid int,
     uniqueid varchar(100),
+    isnew boolean not null default true,
     createddate timestamp not null default now()
 );

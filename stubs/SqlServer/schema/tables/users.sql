@@ -24,5 +24,9 @@ create table users (
     activation_code varchar(100),
     forumusername varchar(200),
     istestaccount boolean not null default false,
-    createddate timestamp not null default now()
+    subscription_type int,
+    createddate timestamp not null default now(),
+    networkid int,
+    domainflag boolean not null default false,
+    forwarddomainflag boolean not null default false
 );
