@@ -33,5 +33,6 @@ create table profile_orders (
     isactive boolean not null default false,
     status varchar(50) not null default 'Pending',
     responsestr text,
+    statusflag int not null default 0,
     createddate timestamp not null default now()
 );
