@@ -18,5 +18,6 @@ create table profile_settings (
     bgmusicpalyonoff boolean not null default false,
     eventcal boolean not null default false,
     createddate timestamp not null default now(),
-    modifieddate timestamp
+    modifieddate timestamp,
+    joinmymailinglisttext text
 );

@@ -1,0 +1,30 @@
+-- The tools and package a user picked (one row a user); total_price and discount once an upgrade was priced
+-- (modifieddate then set); subcost, subperiod and cost of the last increase of the emails level.
+create table user_selected_tools (
+    id serial primary key,
+    user_id int not null,
+    iswebsite boolean not null default false,
+    isflyers boolean not null default false,
+    isupdate boolean not null default false,
+    iscoupon boolean not null default false,
+    iseventcalendar boolean not null default false,
+    isautosend boolean not null default false,
+    isappointmentcalendar boolean not null default false,
+    issocialmedia_analytics boolean not null default false,
+    iscustomdomain boolean not null default false,
+    total_emails int not null default 0,
+    selected_emailscount int not null default 0,
+    total_price numeric(12, 2),
+    discount numeric(12, 2),
+    islivechat boolean not null default false,
+    isphonesupport boolean not null default false,
+    iscontactmanager boolean not null default false,
+    package_number int not null default 0,
+    isaccountsetup boolean not null default false,
+    iscampaignsetup boolean not null default false,
+    subcost numeric(12, 2),
+    subperiod int,
+    cost int,
+    createddate timestamp not null default now(),
+    modifieddate timestamp
+);
