@@ -15,5 +15,7 @@ create table call_addons_history (
     latitude varchar(50),
     longitude varchar(50),
     categoryid int,
-    createddate timestamp not null default now()
+    createddate timestamp not null default now(),
+    isread boolean not null default false,
+    isarchive boolean not null default false
 );
