@@ -78,12 +78,13 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
-        public void AUserWithoutSharesHasAnEmptyHistory()
+        public void SharedContentIsListedNewestFirst()
         {
-            // No method of this file writes shares (CommonDAL.InsertUpdateAutoShareDetails does).
-            DataTable history = SocialMediaAutoShareDAL.GetSharedMediaHistory(NewId());
-            Assert.Empty(history.Rows.Cast<DataRow>());
-            Assert.True(history.Columns.Contains("MediaType"));
+            int user = NewId();
+            CommonDAL.InsertUpdateAutoShareDetails("Bulletin", user, 1, new DateTime(2024, 1, 1), "Facebook", user);
+            CommonDAL.InsertUpdateAutoShareDetails("Bulletin", user, 1, new DateTime(2024, 2, 1), "Twitter", user);
+            DataTable history = SocialMediaAutoShareDAL.GetSharedMediaHistory(user);
+            Assert.Equal(new[] { "Twitter", "Facebook" }, history.Rows.Cast<DataRow>().Select(r => (string)r["MediaType"]));
         }
     }
 }
