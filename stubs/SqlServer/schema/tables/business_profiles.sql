@@ -68,5 +68,6 @@ create table business_profiles (
     youtubelink varchar(1000),
     instagramlink varchar(1000),
     isbrandedapp boolean not null default false,
-    uniquecode varchar(100)
+    uniquecode varchar(100),
+    isshortlogo boolean not null default false
 );
