@@ -950,6 +950,7 @@ namespace SOLLANOR
 
                 SqlDataAdapter cDa = new SqlDataAdapter(cCmd);
                 cDa.Fill(stats);
+                BgMusicFileID = Convert.ToInt32(stats.Rows[0][0]);
                 return BgMusicFileID;
             }
             catch (Exception ex)

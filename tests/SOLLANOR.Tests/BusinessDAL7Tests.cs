@@ -197,8 +197,9 @@ namespace SOLLANOR.Tests
         public void AMusicFileIsAddedAndListed()
         {
             int profile = RandomId();
-            BusinessDAL.InsertBGMusicFileDetails(profile, RandomId(), 1, "/Music/song.mp3", true, true, "song.mp3", 0);
+            int id = BusinessDAL.InsertBGMusicFileDetails(profile, RandomId(), 1, "/Music/song.mp3", true, true, "song.mp3", 0);
             DataRow row = BusinessDAL.GetBGMusicFileDetails(profile).Rows.Cast<DataRow>().Single();
+            Assert.Equal(id, row["BGMusicFileID"]);
             Assert.Equal(new object[] { "/Music/song.mp3", true, "song.mp3" }, new[] { row["Profile_BGMusic_path"], row["BGMusic_Prime_Flag"], row["PlayFile"] });
         }
     }
