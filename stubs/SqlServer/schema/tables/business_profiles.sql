@@ -69,5 +69,7 @@ create table business_profiles (
     instagramlink varchar(1000),
     isbrandedapp boolean not null default false,
     uniquecode varchar(100),
-    isshortlogo boolean not null default false
+    isshortlogo boolean not null default false,
+    issmssetup boolean not null default false,
+    memorysize bigint not null default 0
 );

@@ -1,0 +1,28 @@
+-- The process of a profile's branded app order (apporderid): the app's content and store links, its stage (statusid,
+-- of branded_app_statuses) and the admin handling it (assigned_cs, an admin_users id).
+create table branded_app_order_statuses (
+    apporderstatusid serial primary key,
+    apporderid int,
+    userid int,
+    profileid int,
+    logo varchar(1000),
+    appicon varchar(1000),
+    appdescription text,
+    splashcotent text,
+    appshortdescription varchar(1000),
+    appkeywords varchar(1000),
+    ios_url varchar(1000),
+    android_url varchar(1000),
+    windows_url varchar(1000),
+    website_url varchar(1000),
+    statusid int not null default 1,
+    assigned_cs int,
+    appstoreicon varchar(1000),
+    printableappstoreicon varchar(1000),
+    appdisplayname varchar(500),
+    backgroundicon varchar(1000),
+    qrcode_store_url varchar(1000),
+    appupdatenotes text,
+    createddate timestamp not null default now(),
+    modifieddate timestamp
+);
