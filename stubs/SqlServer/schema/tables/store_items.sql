@@ -9,7 +9,9 @@ create table store_items (
     price numeric(12, 2) not null default 0,
     quantity int not null default 1,
     orderno int not null default 0,
-    isactive boolean not null default true
+    isactive boolean not null default true,
+    domainname varchar(200),
+    packageid int
 );
 
 insert into store_items (category, producttype, itemname, description, price, quantity, orderno) values
@@ -18,3 +20,7 @@ insert into store_items (category, producttype, itemname, description, price, qu
     ('Apps', 'Addon', 'Sub-app', 'One more app under the profile', 10.00, 1, 1),
     ('Apps', 'Subscription', 'Branded App', 'The profile''s own app in the stores', 499.00, 1, 2),
     ('Storage', 'Addon', '1 GB Storage', 'Space for uploads', 5.00, 1, 1);
+
+-- Items only a site (domainname) or a package (packageid) sells; the rows above are sold everywhere.
+insert into store_items (category, producttype, itemname, description, price, quantity, orderno, domainname, packageid) values
+    ('Storage', 'Addon', '10 GB Storage', 'Space for uploads', 30.00, 10, 2, 'example.com', 103);
