@@ -28,5 +28,6 @@ create table users (
     createddate timestamp not null default now(),
     networkid int,
     domainflag boolean not null default false,
-    forwarddomainflag boolean not null default false
+    forwarddomainflag boolean not null default false,
+    playtype varchar(100) -- how the site's launch video plays for the user
 );
