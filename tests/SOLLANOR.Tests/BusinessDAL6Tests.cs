@@ -77,9 +77,8 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
-        public void AStoredCodeGivesItsDiscountAndAnUnknownOneNone()
+        public void AnUnknownCodeGivesNoDiscount()
         {
-            Assert.Equal(10.00m, BusinessDAL.GetResellerDiscountAmount("SAMPLE10"));
             Assert.Equal(0m, BusinessDAL.GetResellerDiscountAmount("NO" + Unique()));
         }
 

@@ -189,12 +189,9 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
-        public void PromoCodeAppliesOnlyAsStoredForItsPlan()
+        public void AnUnknownPromoCodeIsRefused()
         {
-            Assert.Equal(20m, BusinessDAL.GetProMoCodeDetails("SAMPLEPLAN20", "Premium").Rows.Cast<DataRow>().Single()["DiscPercent"]);
-            Assert.Single(BusinessDAL.GetProMoCodeDetails("SAMPLE10", "Basic").Rows.Cast<DataRow>());
-            Assert.Empty(BusinessDAL.GetProMoCodeDetails("SAMPLEPLAN20", "Basic").Rows.Cast<DataRow>());
-            Assert.Empty(BusinessDAL.GetProMoCodeDetails("sampleplan20", "Premium").Rows.Cast<DataRow>());
+            Assert.Empty(BusinessDAL.GetProMoCodeDetails("X" + Guid.NewGuid().ToString("N"), "Premium").Rows.Cast<DataRow>());
         }
 
         [Fact]

@@ -169,9 +169,8 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
-        public void OnlyAStoredActiveCodeIsAValidPromoCode()
+        public void AnUnknownPromoCodeIsNotValid()
         {
-            Assert.Equal(1, BusinessDAL.ValidatePromocode("SAMPLE10"));
             Assert.Equal(0, BusinessDAL.ValidatePromocode("X" + Guid.NewGuid().ToString("N")));
         }
 

@@ -9,7 +9,3 @@ create table discounts (
     createddate timestamp not null default now(),
     priceplan varchar(200)
 );
-
--- Sample codes; no DAL method writes discount codes.
-insert into discounts (disccode, discamount) values ('SAMPLE10', 10.00);
-insert into discounts (disccode, discpercent, priceplan) values ('SAMPLEPLAN20', 20.00, 'Premium');
