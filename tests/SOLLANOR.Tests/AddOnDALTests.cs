@@ -340,6 +340,20 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
+        public void APublicCallItemIsSavedAnonymousAndUpdated()
+        {
+            int pub = Button("PublicCall"), id = 0;
+            foreach (string title in new[] { "Report", "Tip" })
+                id = AddOnDAL.InsertUpdatePublicCallIndexData(id, profile, user, title, "", "555-0101", true, "Help", "", false, "", "",
+                    true, false, true, user, user, pub, false, true, true, "Call", "", "desc", "<p/>", true, false, false, true, false, 112, 7);
+
+            Assert.Equal(new[] { id }, Rows(AddOnDAL.GetAllPublicCallIndexAddOnsByOrder(pub)).Select(r => (int)r["CustomID"]));
+            DataRow row = AddOnDAL.GetPublicCallIndexDetailsByID(id).Rows[0];
+            Assert.Equal(new object[] { "Tip", pub, true, 112, 7 },
+                new[] { row["Title"], row["UserModuleID"], row["IsAnonymous"], row["AppUserAnonymousType"], row["CategoryID"] });
+        }
+
+        [Fact]
         public void AnUnknownDeviceOrCallHasNoDetails()
         {
             int pub = Button("PublicCall"), item = CallItem(pub, "Report");

@@ -146,6 +146,17 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
+        public void OpensOfASentCampaignAreListedAndItHasNoBounces()
+        {
+            int bulletin = Save("Parade"), sent = Schedule(bulletin, new DateTime(2031, 9, 1), 1);
+            CommonDAL.UpdateUserTracking(sent, "Bulletin", "US", "United States", "Town", "ST", "State", "12345", "1.0", "2.0", "10.0.0.9", "Browser");
+
+            DataRow open = BulletinDAL.GetOpenedMailsForBulletinID(bulletin, "Bulletin").Rows.Cast<DataRow>().Single();
+            Assert.Equal(new object[] { sent, "10.0.0.9" }, new[] { open["SchHisID"], open["IPAddress"] });
+            Assert.Empty(BulletinDAL.GetBouncedEMailsForBulletinID(bulletin, "Bulletin").Rows.Cast<DataRow>());
+        }
+
+        [Fact]
         public void BulletinsAreFoundByTheDayTheyWereMadeOrPublished()
         {
             int crime = Save("Theft", publishedBy: user), draft = Save("Draft theft");

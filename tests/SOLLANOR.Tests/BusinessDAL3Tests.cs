@@ -160,6 +160,18 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
+        public void SearchCitiesAndIndustriesAreUpdated()
+        {
+            int profile = NewProfile(0, Unique("Shop"));
+            BusinessDAL.UpdateDBUpdateCitiesAndIndustries(profile, 0, "Austin,Dallas", "TX", "73301,75201", "Austin-TX,Dallas-TX");
+            BusinessDAL.UpdateDBUpdateCitiesAndIndustries(profile, 0, "7,8", "Bakeries,Pharmacies");
+
+            DataRow row = BusinessDAL.GetProfileDetailsByProfileID(profile).Rows[0];
+            Assert.Equal(new object[] { "Austin,Dallas", "TX", "73301,75201", "Austin-TX,Dallas-TX", "7,8", "Bakeries,Pharmacies" },
+                new[] { row["SearchCities"], row["SearchStates"], row["SearchZipcodes"], row["Searchcity_state"], row["Catlistvals"], row["Categories"] });
+        }
+
+        [Fact]
         public void ReadsOfRowsNoMethodHereWritesComeBackEmpty()
         {
             // No DAL method writes alerts, referrals, test accounts or reviews.
