@@ -199,7 +199,7 @@ namespace SqlServerStandIn
 
         byte[] Rpc(byte[] data)
         {
-            var r = new BinaryReader(new MemoryStream(data), Encoding.Unicode);
+            var r = new BinaryReader(new MemoryStream(data));
             r.BaseStream.Position = r.ReadUInt32();   // ALL_HEADERS: its total length counts itself
             var w = new TokenWriter();
             while (r.BaseStream.Position < r.BaseStream.Length)
@@ -212,7 +212,8 @@ namespace SqlServerStandIn
                 var parameters = new List<Parameter>();
                 while (r.BaseStream.Position < r.BaseStream.Length)
                 {
-                    if (r.BaseStream.Position < r.BaseStream.Length && (data[r.BaseStream.Position] == 0xFF || data[r.BaseStream.Position] == 0x80 || data[r.BaseStream.Position] == 0xFE))
+                    byte next = data[r.BaseStream.Position];
+                    if (next == 0xFF || next == 0x80 || next == 0xFE)   // the next request of a batch
                     {
                         r.ReadByte();
                         break;
