@@ -60,25 +60,13 @@ create function usp_addaffiliateuserbusinessprofile1(p_profilename varchar, p_we
     p_affiliateprofileid int, p_leadcode varchar default null)
 returns table (profileid int) language plpgsql as $$
 declare
-    v_id int;
+    v_id int := save_business_profile(p_profileid, p_profilename, p_websitename, p_email, p_description, p_address1,
+        p_address2, p_city, p_state, p_country, p_categories, p_catlistvals, p_zipcode, p_phone1, p_searchcities,
+        p_searchstates, p_status, p_membership, p_userid, p_isactive);
 begin
-    if p_profileid > 0 then
-        update business_profiles b
-        set profilename = p_profilename, websitename = p_websitename, email = p_email, description = p_description,
-            address1 = p_address1, address2 = p_address2, city = p_city, state = p_state, country = p_country,
-            categories = p_categories, catlistvals = p_catlistvals, zipcode = p_zipcode, phone1 = p_phone1,
-            searchcities = p_searchcities, searchstates = p_searchstates, status = p_status, membership = p_membership,
-            userid = p_userid, isactive = p_isactive, affiliateprofileid = p_affiliateprofileid, leadcode = p_leadcode
-        where b.profileid = p_profileid
-        returning b.profileid into v_id;
-    else
-        insert into business_profiles (profilename, websitename, email, description, address1, address2, city, state,
-            country, categories, catlistvals, zipcode, phone1, searchcities, searchstates, status, membership, userid,
-            isactive, affiliateprofileid, leadcode)
-        values (p_profilename, p_websitename, p_email, p_description, p_address1, p_address2, p_city, p_state,
-            p_country, p_categories, p_catlistvals, p_zipcode, p_phone1, p_searchcities, p_searchstates, p_status,
-            p_membership, p_userid, p_isactive, p_affiliateprofileid, p_leadcode)
-        returning business_profiles.profileid into v_id;
+    update business_profiles b set affiliateprofileid = p_affiliateprofileid, leadcode = p_leadcode
+    where b.profileid = v_id;
+    if p_profileid <= 0 then
         insert into affiliate_invitations (profileid, sendto, userid, uniqueid, status)
         values (p_affiliateprofileid, p_email, p_userid, p_leadcode, 'Pending');
     end if;

@@ -13,27 +13,13 @@ create function usp_addgeneraltabuserbusinessprofile1(p_membership int, p_userid
     p_leadcode varchar default null)
 returns table (profileid int) language plpgsql as $$
 declare
-    v_id int;
+    v_id int := save_business_profile(p_profileid, p_profilename, p_websitename, p_email, p_description, p_address1,
+        p_address2, p_city, p_state, p_country, p_categories, p_catlistvals, p_zipcode, p_phone1, p_searchcities,
+        p_searchstates, p_status, p_membership, p_userid, p_isactive);
 begin
-    if p_profileid > 0 then
-        update business_profiles b
-        set profilename = p_profilename, websitename = p_websitename, email = p_email, description = p_description,
-            address1 = p_address1, address2 = p_address2, city = p_city, state = p_state, country = p_country,
-            categories = p_categories, catlistvals = p_catlistvals, zipcode = p_zipcode, phone1 = p_phone1,
-            searchcities = p_searchcities, searchstates = p_searchstates, status = p_status, membership = p_membership,
-            userid = p_userid, isactive = p_isactive, generaltabprofileid = p_generaltabprofileid, leadcode = p_leadcode
-        where b.profileid = p_profileid
-        returning b.profileid into v_id;
-    else
-        insert into business_profiles (profilename, websitename, email, description, address1, address2, city, state,
-            country, categories, catlistvals, zipcode, phone1, searchcities, searchstates, status, membership, userid,
-            isactive, generaltabprofileid, leadcode)
-        values (p_profilename, p_websitename, p_email, p_description, p_address1, p_address2, p_city, p_state,
-            p_country, p_categories, p_catlistvals, p_zipcode, p_phone1, p_searchcities, p_searchstates, p_status,
-            p_membership, p_userid, p_isactive, p_generaltabprofileid, p_leadcode)
-        returning business_profiles.profileid into v_id;
-    end if;
     if v_id is not null then
+        update business_profiles b set generaltabprofileid = p_generaltabprofileid, leadcode = p_leadcode
+        where b.profileid = v_id;
         insert into generaltab_invitations (profileid, sendto, buzname, userid, uniqueid, status)
         select p_generaltabprofileid, p_email, p_profilename, p_userid, p_uniqueid, 'Pending'
         where p_uniqueid is not null
@@ -179,26 +165,11 @@ create function usp_manageuser1(p_roleid int, p_isactive boolean, p_userid int, 
     p_phone varchar default null, p_forumusername varchar default null)
 returns table (userid int) language plpgsql as $$
 declare
-    v_id int;
+    v_id int := save_user(p_userid, p_username, p_password, p_email, p_firstname, p_lastname, p_pswdq1, p_pswda1, p_pswdq2,
+        p_pswda2, p_roleid, p_isactive, p_address1, p_address2, p_city, p_state, p_country, p_status, p_zipcode, p_phone);
 begin
-    if p_userid > 0 then
-        update users u
-        set username = p_username, password = p_password, email = p_email, firstname = p_firstname,
-            lastname = p_lastname, pswdq1 = p_pswdq1, pswda1 = p_pswda1, pswdq2 = p_pswdq2, pswda2 = p_pswda2,
-            roleid = p_roleid, isactive = p_isactive, address1 = p_address1, address2 = p_address2, city = p_city,
-            state = p_state, country = p_country, status = p_status, zipcode = p_zipcode, phone = p_phone,
-            forumusername = p_forumusername
-        where u.userid = p_userid
-        returning u.userid into v_id;
-    else
-        insert into users (username, password, email, firstname, lastname, pswdq1, pswda1, pswdq2, pswda2, roleid,
-            isactive, address1, address2, city, state, country, status, zipcode, phone, forumusername)
-        values (p_username, p_password, p_email, p_firstname, p_lastname, p_pswdq1, p_pswda1, p_pswdq2, p_pswda2,
-            p_roleid, p_isactive, p_address1, p_address2, p_city, p_state, p_country, p_status, p_zipcode, p_phone,
-            p_forumusername)
-        returning users.userid into v_id;
-    end if;
     if v_id is not null then
+        update users u set forumusername = p_forumusername where u.userid = v_id;
         return query select v_id;
     end if;
 end

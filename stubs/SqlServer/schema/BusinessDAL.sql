@@ -1,12 +1,12 @@
 -- Procedures of src/BusinessDAL.cs.
 
--- Saves a business profile: a new one where @ProfileID is 0, else the one it names; returns its id.
-create function usp_managebusinessprofile1(p_profilename varchar, p_websitename varchar, p_email varchar,
+-- The business profile's own columns, as every procedure that saves a profile writes them: a new profile where
+-- @ProfileID is 0, else the one it names; its id, null where no profile has that id.
+create function save_business_profile(p_profileid int, p_profilename varchar, p_websitename varchar, p_email varchar,
     p_description varchar, p_address1 varchar, p_address2 varchar, p_city varchar, p_state varchar, p_country varchar,
     p_categories varchar, p_catlistvals varchar, p_zipcode varchar, p_phone1 varchar, p_searchcities varchar,
-    p_searchstates varchar, p_status varchar, p_membership int, p_userid int, p_profileid int, p_isactive boolean,
-    p_verificationtype varchar, p_id int)
-returns table (profileid int) language plpgsql as $$
+    p_searchstates varchar, p_status varchar, p_membership int, p_userid int, p_isactive boolean)
+returns int language plpgsql as $$
 declare
     v_id int;
 begin
@@ -16,18 +16,35 @@ begin
             address1 = p_address1, address2 = p_address2, city = p_city, state = p_state, country = p_country,
             categories = p_categories, catlistvals = p_catlistvals, zipcode = p_zipcode, phone1 = p_phone1,
             searchcities = p_searchcities, searchstates = p_searchstates, status = p_status, membership = p_membership,
-            userid = p_userid, isactive = p_isactive, verificationtype = p_verificationtype
+            userid = p_userid, isactive = p_isactive
         where b.profileid = p_profileid
         returning b.profileid into v_id;
     else
         insert into business_profiles (profilename, websitename, email, description, address1, address2, city, state,
             country, categories, catlistvals, zipcode, phone1, searchcities, searchstates, status, membership, userid,
-            isactive, verificationtype)
+            isactive)
         values (p_profilename, p_websitename, p_email, p_description, p_address1, p_address2, p_city, p_state,
             p_country, p_categories, p_catlistvals, p_zipcode, p_phone1, p_searchcities, p_searchstates, p_status,
-            p_membership, p_userid, p_isactive, p_verificationtype)
+            p_membership, p_userid, p_isactive)
         returning business_profiles.profileid into v_id;
     end if;
+    return v_id;
+end
+$$;
+
+-- Saves a business profile: a new one where @ProfileID is 0, else the one it names; returns its id.
+create function usp_managebusinessprofile1(p_profilename varchar, p_websitename varchar, p_email varchar,
+    p_description varchar, p_address1 varchar, p_address2 varchar, p_city varchar, p_state varchar, p_country varchar,
+    p_categories varchar, p_catlistvals varchar, p_zipcode varchar, p_phone1 varchar, p_searchcities varchar,
+    p_searchstates varchar, p_status varchar, p_membership int, p_userid int, p_profileid int, p_isactive boolean,
+    p_verificationtype varchar, p_id int)
+returns table (profileid int) language plpgsql as $$
+declare
+    v_id int := save_business_profile(p_profileid, p_profilename, p_websitename, p_email, p_description, p_address1,
+        p_address2, p_city, p_state, p_country, p_categories, p_catlistvals, p_zipcode, p_phone1, p_searchcities,
+        p_searchstates, p_status, p_membership, p_userid, p_isactive);
+begin
+    update business_profiles b set verificationtype = p_verificationtype where b.profileid = v_id;
     return query select v_id;
 end
 $$;
@@ -65,6 +82,35 @@ returns setof profile_orders language sql as $$
     select * from profile_orders where profileid = p_profileid order by orderid desc
 $$;
 
+-- The user's own columns, as every procedure that saves a user writes them: a new user where @UserID is 0, else
+-- the one it names; its id, null where no user has that id.
+create function save_user(p_userid int, p_username varchar, p_password varchar, p_email varchar, p_firstname varchar,
+    p_lastname varchar, p_pswdq1 varchar, p_pswda1 varchar, p_pswdq2 varchar, p_pswda2 varchar, p_roleid int,
+    p_isactive boolean, p_address1 varchar, p_address2 varchar, p_city varchar, p_state varchar, p_country varchar,
+    p_status varchar, p_zipcode varchar, p_phone varchar)
+returns int language plpgsql as $$
+declare
+    v_id int;
+begin
+    if p_userid > 0 then
+        update users u
+        set username = p_username, password = p_password, email = p_email, firstname = p_firstname,
+            lastname = p_lastname, pswdq1 = p_pswdq1, pswda1 = p_pswda1, pswdq2 = p_pswdq2, pswda2 = p_pswda2,
+            roleid = p_roleid, isactive = p_isactive, address1 = p_address1, address2 = p_address2, city = p_city,
+            state = p_state, country = p_country, status = p_status, zipcode = p_zipcode, phone = p_phone
+        where u.userid = p_userid
+        returning u.userid into v_id;
+    else
+        insert into users (username, password, email, firstname, lastname, pswdq1, pswda1, pswdq2, pswda2, roleid,
+            isactive, address1, address2, city, state, country, status, zipcode, phone)
+        values (p_username, p_password, p_email, p_firstname, p_lastname, p_pswdq1, p_pswda1, p_pswdq2, p_pswda2,
+            p_roleid, p_isactive, p_address1, p_address2, p_city, p_state, p_country, p_status, p_zipcode, p_phone)
+        returning users.userid into v_id;
+    end if;
+    return v_id;
+end
+$$;
+
 -- Saves a user: a new one where @UserID is 0, else the one it names; returns its id.
 create function usp_manageuser(p_username varchar, p_password varchar, p_email varchar default null,
     p_firstname varchar default null, p_lastname varchar default null, p_pswdq1 varchar default null,
@@ -75,26 +121,11 @@ create function usp_manageuser(p_username varchar, p_password varchar, p_email v
     p_isfree boolean default false)
 returns table (userid int) language plpgsql as $$
 declare
-    v_id int;
+    v_id int := save_user(p_userid, p_username, p_password, p_email, p_firstname, p_lastname, p_pswdq1, p_pswda1, p_pswdq2,
+        p_pswda2, p_roleid, p_isactive, p_address1, p_address2, p_city, p_state, p_country, p_status, p_zipcode, p_phone);
 begin
-    if p_userid > 0 then
-        update users u
-        set username = p_username, password = p_password, email = p_email, firstname = p_firstname,
-            lastname = p_lastname, pswdq1 = p_pswdq1, pswda1 = p_pswda1, pswdq2 = p_pswdq2, pswda2 = p_pswda2,
-            roleid = p_roleid, isactive = p_isactive, address1 = p_address1, address2 = p_address2, city = p_city,
-            state = p_state, country = p_country, status = p_status, zipcode = p_zipcode, phone = p_phone,
-            isfree = p_isfree
-        where u.userid = p_userid
-        returning u.userid into v_id;
-    else
-        insert into users (username, password, email, firstname, lastname, pswdq1, pswda1, pswdq2, pswda2, roleid,
-            isactive, address1, address2, city, state, country, status, zipcode, phone, isfree)
-        values (p_username, p_password, p_email, p_firstname, p_lastname, p_pswdq1, p_pswda1, p_pswdq2, p_pswda2,
-            p_roleid, p_isactive, p_address1, p_address2, p_city, p_state, p_country, p_status, p_zipcode, p_phone,
-            p_isfree)
-        returning users.userid into v_id;
-    end if;
     if v_id is not null then
+        update users u set isfree = p_isfree where u.userid = v_id;
         return query select v_id;
     end if;
 end
