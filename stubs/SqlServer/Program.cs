@@ -1,7 +1,7 @@
 // A stand-in for SQL Server, for these machines, where SQL Server can't be had. It is not SQL
 // Server: it speaks the part of TDS 7.4 that System.Data.SqlClient (under Mono) uses, and runs each
 // stored procedure call as the PostgreSQL function of the same name, whose tables and functions
-// are in schema/ (see schema/00_tables.sql for the conventions the functions follow).
+// are in schema/ (see schema/README.md for the conventions the functions follow).
 // Usage: SqlServerStandIn <port> <Npgsql connection string>
 using System;
 using System.Collections.Generic;

@@ -333,10 +333,17 @@ namespace SOLLANOR.Tests
             Assert.Empty(Rows(AddOnDAL.GetPublicCallOnsDetailsByCustomID(second)));
             Assert.Equal("Report", AddOnDAL.GetPublicCallOnsDetailsByCustomID(first).Rows[0]["Title"]);
 
+            // With no button given, the app's private and public lists hold their own kind's items only.
+            int help = CallItem(Button("PrivateCall"), "I Need Help Now");
+            Assert.Equal(new[] { help }, Rows(AddOnDAL.GetCallIndex_Buttons(profile, null)).Select(r => (int)r["CustomID"]));
+            Assert.Equal(new[] { first }, Rows(AddOnDAL.GetPublicCallIndex_Buttons(profile, null)).Select(r => (int)r["CustomID"]));
+
             AddOnDAL.UpdatePublicCallAddonOrder(first, 9, user);
-            Assert.Equal(new[] { second, first }, Rows(AddOnDAL.GetAllPublicCallIndexAddOnsByOrder(pub)).Select(r => (int)r["CustomID"]));
+            int third = AddOnDAL.InsertUpdatePublicCallIndexData(0, profile, user, "Alert", "", "555-0101", true, "Help", "", false, "",
+                "", true, false, true, user, user, pub, false, true, true, "Call", "", "desc", "<p/>", true, false, false, false, false, 0, 0);
+            Assert.Equal(new[] { second, first, third }, Rows(AddOnDAL.GetAllPublicCallIndexAddOnsByOrder(pub)).Select(r => (int)r["CustomID"]));
             AddOnDAL.DeletePublicCallIndexItem(second, user);
-            Assert.Equal(new[] { first }, Rows(AddOnDAL.GetAllManagePublicCallIndexAddOns(user, pub)).Select(r => (int)r["CustomID"]));
+            Assert.Equal(new[] { first, third }, Rows(AddOnDAL.GetAllManagePublicCallIndexAddOns(user, pub)).Select(r => (int)r["CustomID"]));
         }
 
         [Fact]

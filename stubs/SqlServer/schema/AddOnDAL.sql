@@ -489,14 +489,20 @@ begin
 end
 $$;
 
--- The profile's call items an app shows: active, published and shown (of the button @UserModuleId where given).
-create function usp_m_getcallindexbuttons(p_profileid int, p_usermoduleid int default null)
+-- The profile's call items an app shows: active, published and shown; those of the button @UserModuleId where given,
+-- else those of its buttons of the type @ButtonType (PrivateCall or PublicCall).
+create function call_index_app_items(p_profileid int, p_usermoduleid int, p_buttontype varchar)
 returns setof call_index_items language sql as $$
-    select * from call_index_items
-    where profileid = p_profileid and (p_usermoduleid is null or usermoduleid = p_usermoduleid)
-      and isactive and ispublish and isvisible and not isdeleted
-    order by usermoduleid, orderno, customid
+    select i.* from call_index_items i
+    where i.profileid = p_profileid and i.isactive and i.ispublish and i.isvisible and not i.isdeleted
+      and (i.usermoduleid = p_usermoduleid or p_usermoduleid is null and exists (select 1 from user_custom_modules m
+           where m.usermoduleid = i.usermoduleid and m.buttontype = p_buttontype))
+    order by i.usermoduleid, i.orderno, i.customid
 $$;
+
+-- The app's private call list.
+create function usp_m_getcallindexbuttons(p_profileid int, p_usermoduleid int default null)
+returns setof call_index_items language sql as $$ select * from call_index_app_items(p_profileid, p_usermoduleid, 'PrivateCall') $$;
 
 create function usp_getcallindexdetailbyid(p_customid int)
 returns setof call_index_items language sql as $$
@@ -1011,7 +1017,7 @@ create function usp_checkpublicassigngrouptocontact(p_contactid int, p_groupid i
 returns setof int language sql as $$ select * from usp_checkassigngrouptocontact(p_contactid, p_groupid, p_usermoduleid) $$;
 
 create function usp_m_getpubliccallindexbuttons(p_profileid int, p_usermoduleid int default null)
-returns setof call_index_items language sql as $$ select * from usp_m_getcallindexbuttons(p_profileid, p_usermoduleid) $$;
+returns setof call_index_items language sql as $$ select * from call_index_app_items(p_profileid, p_usermoduleid, 'PublicCall') $$;
 
 create function usp_getallmanagepubliccallindexaddons(p_userid int, p_custommoduleid int)
 returns setof call_index_items language sql as $$ select * from usp_getallmanagecallindexaddons(p_userid, p_custommoduleid) $$;

@@ -449,7 +449,8 @@ returns setof call_module_default_items language sql as $$
     order by orderno, itemid
 $$;
 
--- Saves a public call add-on item: a new one where @CustomID is 0, else the one it names; returns its id.
+-- Saves a public call add-on item: a new one (last in the button's order) where @CustomID is 0, else the one it names;
+-- returns its id.
 create function usp_insertpubliccallindexdata(p_customid int, p_profileid int, p_userid int, p_isautoemail boolean,
     p_isautotextmessage boolean, p_isgpsinformation boolean, p_isallphoneinformation boolean, p_isactive boolean,
     p_createduser int, p_modifyuser int, p_usermoduleid int, p_isdeleted boolean, p_ispublish boolean,
@@ -483,12 +484,13 @@ begin
             email_subject, email_description, email_groupids, isautotextmessage, sms_subject, sms_description,
             sms_groupids, isgpsinformation, isallphoneinformation, isinitiatesphonecall, ispredefinedmessage,
             isuploadimage, isanonymous, appuseranonymoustype, categoryid, description, preview_html, isactive,
-            isdeleted, ispublish, ispublic, isvisible, createduser)
+            isdeleted, ispublish, ispublic, isvisible, orderno, createduser)
         values (p_profileid, p_userid, p_usermoduleid, p_title, p_imageurls, p_mobilenumber, p_isautoemail,
             p_email_subject, p_email_description, p_email_groupids, p_isautotextmessage, p_sms_subject,
             p_sms_description, p_sms_groupids, p_isgpsinformation, p_isallphoneinformation, p_isinitiatesphonecall,
             p_ispredefinedmessage, p_isuploadimage, p_isanonymous, p_appuseranonymoustype, p_categoryid,
             p_description, p_preview_html, p_isactive, p_isdeleted, p_ispublish, p_ispublic, p_isvisible,
+            (select coalesce(max(c.orderno), 0) + 1 from call_index_items c where c.usermoduleid = p_usermoduleid),
             p_createduser)
         returning i.customid;
     end if;
