@@ -162,9 +162,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@UserID", userID);
                 cmd.Parameters.AddWithValue("@ModifiedUserID", mUserID);
                 cmd.Parameters.AddWithValue("@CustomID", customID);
-                // A null publishDate leaves the value as null, not DBNull, which SqlClient treats
-                // as a parameter not supplied. The procedure's default then applies.
-                cmd.Parameters.AddWithValue("@PublishDate", publishDate);
+                // A null publishDate is sent as DBNull.
+                cmd.Parameters.AddWithValue("@PublishDate", (object)publishDate ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@IsPublished", isPublished);
 
                 cmd.ExecuteNonQuery();
@@ -800,12 +799,11 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@IsPhotoCapture", isPhotoCapture);
                 cmd.Parameters.AddWithValue("@IsContactUs", isContactUs);
                 // expiryDate, publishDate and publishedBy are nullable. When they are null the
-                // parameter is sent as not supplied, so the procedure's defaults decide the stored
-                // value.
-                cmd.Parameters.AddWithValue("@Expiration_Date", expiryDate);
+                // parameter is sent as DBNull.
+                cmd.Parameters.AddWithValue("@Expiration_Date", (object)expiryDate ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@IsPublished", isPublished);
-                cmd.Parameters.AddWithValue("@Publish_Date", publishDate);
-                cmd.Parameters.AddWithValue("@Published_By", publishedBy);
+                cmd.Parameters.AddWithValue("@Publish_Date", (object)publishDate ?? DBNull.Value);
+                cmd.Parameters.AddWithValue("@Published_By", (object)publishedBy ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@PrinterHtml", printerHtml);
                 cmd.Parameters.AddWithValue("@CustomXML", customXML);
                 cmd.Parameters.AddWithValue("@ListDescription", listDescription);

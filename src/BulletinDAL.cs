@@ -316,15 +316,14 @@ namespace SOLLANOR
                 sqlComm.Parameters.AddWithValue("@IsPhotoCapture", pIsPhotoCapture);
                 sqlComm.Parameters.AddWithValue("@IsContactUs", pIsContactUs);
                 sqlComm.Parameters.AddWithValue("@IsPrivate", pIsPrivate);
-                // A null pExpiryDate or pPublishDate is assigned as a null parameter value, not
-                // DBNull.Value. SqlClient then sends the parameter as DEFAULT, so the procedure's
-                // default applies, or the call fails if the procedure has none. The same holds for
-                // publishedBy and for any null string argument.
-                sqlComm.Parameters.AddWithValue("@Expiration_Date", pExpiryDate);
-                sqlComm.Parameters.AddWithValue("@Publish_Date", pPublishDate);
+                // A null pExpiryDate, pPublishDate or publishedBy is sent as DBNull.Value (SQL NULL).
+                // A null string argument is still sent as DEFAULT, so the procedure's default
+                // applies, or the call fails if the procedure has none.
+                sqlComm.Parameters.AddWithValue("@Expiration_Date", (object)pExpiryDate ?? DBNull.Value);
+                sqlComm.Parameters.AddWithValue("@Publish_Date", (object)pPublishDate ?? DBNull.Value);
                 sqlComm.Parameters.AddWithValue("@Category", category);
                 sqlComm.Parameters.AddWithValue("@IsPublic", isPublic);
-                sqlComm.Parameters.AddWithValue("@Published_By", publishedBy);
+                sqlComm.Parameters.AddWithValue("@Published_By", (object)publishedBy ?? DBNull.Value);
                 sqlComm.Parameters.AddWithValue("@PrinterHtml", printerHtml);
                 sqlComm.Parameters.AddWithValue("@CustomXML", pCustomXML);
                 sqlComm.Parameters.AddWithValue("@ListDescription", pListDescription);
@@ -430,9 +429,8 @@ namespace SOLLANOR
                 sqlComm.Parameters.AddWithValue("@UserID", userID);
                 sqlComm.Parameters.AddWithValue("@ModifiedUserID", mUserID);
                 sqlComm.Parameters.AddWithValue("@BulletinID", bulletinID);
-                // A null publishDate is sent as DEFAULT rather than SQL NULL, as described for the
-                // insert/update method above.
-                sqlComm.Parameters.AddWithValue("@PublishDate", publishDate);
+                // A null publishDate is sent as SQL NULL, as in the insert/update method above.
+                sqlComm.Parameters.AddWithValue("@PublishDate", (object)publishDate ?? DBNull.Value);
                 sqlComm.Parameters.AddWithValue("@IsPublished", isPublished);
                 sqlComm.ExecuteNonQuery();
             }
@@ -747,7 +745,7 @@ namespace SOLLANOR
         public static int UpdateBusinessBulletinStatus(int bulletinID, bool status, int profileID, int id)
         {
             // The return value is always 1 whenever the procedure runs without error. It does not
-            // reflect how many rows changed, and the status argument is not sent to the procedure.
+            // reflect how many rows changed.
             int flag = 1;
             SqlConnection sqlConnction = ConnectionManager.Instance.GetSQLConnection();
             try
@@ -755,6 +753,7 @@ namespace SOLLANOR
                 SqlCommand sqlCommand = new SqlCommand("USP_UpdateBusinessBulletinStatus", sqlConnction);
                 sqlCommand.CommandType = CommandType.StoredProcedure;
                 sqlCommand.Parameters.AddWithValue("@BulletinId", bulletinID);
+                sqlCommand.Parameters.AddWithValue("@Status", status);
                 sqlCommand.Parameters.AddWithValue("@ProfileId", profileID);
                 sqlCommand.Parameters.AddWithValue("@ID", id);
                 sqlCommand.ExecuteNonQuery();

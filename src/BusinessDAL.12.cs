@@ -306,9 +306,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@Windows_URL", pWindows_URL);
                 cmd.Parameters.AddWithValue("@Website_URL", pWebsite_URL);
                 cmd.Parameters.AddWithValue("@AppOrderStatusID", pAppOrderStatusID);
-                // pAssignedCSID is nullable. When it has no value, the parameter is sent without a
-                // value rather than as DBNull, so the procedure's default decides what is stored.
-                cmd.Parameters.AddWithValue("@Assigned_CS", pAssignedCSID);
+                // pAssignedCSID is nullable. When it has no value, the parameter is sent as DBNull.
+                cmd.Parameters.AddWithValue("@Assigned_CS", (object)pAssignedCSID ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@AppStoreIcon", pAppStoreIcon);
                 cmd.Parameters.AddWithValue("@PrintableAppStoreIcon", pPrintableAppStoreIcon);
                 // Added after the URL and icon fields. Because binding is by name, this position
@@ -532,8 +531,8 @@ namespace SOLLANOR
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@AppStatusOrderID", pAppOrderID);
                 cmd.Parameters.AddWithValue("@StatusID", pStatusID);
-                // @Assigned_CS receives the same value as @StatusID.
-                cmd.Parameters.AddWithValue("@Assigned_CS", pStatusID);
+                // @Assigned_CS is sent as NULL: a status change leaves the order's agent as it is.
+                cmd.Parameters.AddWithValue("@Assigned_CS", DBNull.Value);
                 cmd.ExecuteNonQuery();
             }
             catch (Exception ex)

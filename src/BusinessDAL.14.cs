@@ -258,7 +258,7 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@AppKeywords", pApp_Keywords);
                 cmd.Parameters.AddWithValue("@AppUpdate", pAppUpdate);
                 cmd.Parameters.AddWithValue("@AppOrderStatusID", pAppOrderStatusID);
-                cmd.Parameters.AddWithValue("@Assigned_CS", pAssignedCSID);
+                cmd.Parameters.AddWithValue("@Assigned_CS", (object)pAssignedCSID ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@AppStoreIcon", pAppStoreIcon);
                 cmd.Parameters.AddWithValue("@PrintableAppStoreIcon", pPrintableAppStoreIcon);
                 cmd.Parameters.AddWithValue("@AppDisplayName", pAppDisplayName);
@@ -491,8 +491,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@Publish_Date ", Publish_Date);
                 cmd.Parameters.AddWithValue("@Uid ", Uid);
                 cmd.Parameters.AddWithValue("@Initials ", Initials);
-                // A nullable UserID is passed as it stands.
-                cmd.Parameters.AddWithValue("@UserId  ", UserID);
+                // A null UserID is sent as DBNull.
+                cmd.Parameters.AddWithValue("@UserId  ", (object)UserID ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@surveyID ", surveyID);
                 cmd.Parameters.AddWithValue("@hdnProcess ", hdnProcess);
                 cmd.Parameters.AddWithValue("@IDType ", IDType);

@@ -974,13 +974,13 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@IsPublished", progressLevel);
                 cmd.Parameters.AddWithValue("@IsPublic", isPublic);
                 cmd.Parameters.AddWithValue("@ID", id);
-                // The nullable values (publish date, published-by, expiry date) are passed to
-                // AddWithValue exactly as given.
-                cmd.Parameters.AddWithValue("@Publish_Date", pPublishDate);
+                // The nullable values (publish date, published-by, expiry date) are sent as DBNull
+                // when they are null.
+                cmd.Parameters.AddWithValue("@Publish_Date", (object)pPublishDate ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@EditHTML", pEditHtml);
-                cmd.Parameters.AddWithValue("@Published_By", publishedBy);
+                cmd.Parameters.AddWithValue("@Published_By", (object)publishedBy ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@ListDescription", pListDescription);
-                cmd.Parameters.AddWithValue("@ExDate", pExDate);
+                cmd.Parameters.AddWithValue("@ExDate", (object)pExDate ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@IsCall", pIsCall);
                 cmd.Parameters.AddWithValue("@IsContactUs", pIsContactUs);
                 cmd.Parameters.AddWithValue("@IsDesktopPOC", pIsDesktopPOC);
@@ -1199,7 +1199,7 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@UserID",userID);
                 cmd.Parameters.AddWithValue("@ModifiedUserID", mUserID);
                 cmd.Parameters.AddWithValue("@UpdateId", updateId);
-                cmd.Parameters.AddWithValue("@PublishDate", publishDate);
+                cmd.Parameters.AddWithValue("@PublishDate", (object)publishDate ?? DBNull.Value);
                 cmd.Parameters.AddWithValue("@IsPublished", isPublished);
                 cmd.ExecuteNonQuery();
             }

@@ -64,16 +64,16 @@ namespace SOLLANOR
                 sqlcommand.Parameters.AddWithValue("@CreatedUser", cUserId);
                 sqlcommand.Parameters.AddWithValue("@EditHtml", editHtml);
                 // publishedBy, publishDate, expDate and parentCalendarId are nullable and are
-                // passed to the procedure unchanged.
-                sqlcommand.Parameters.AddWithValue("@PublishedBy", publishedBy);
-                sqlcommand.Parameters.AddWithValue("@publishDate", publishDate);
+                // sent as DBNull when they are null.
+                sqlcommand.Parameters.AddWithValue("@PublishedBy", (object)publishedBy ?? DBNull.Value);
+                sqlcommand.Parameters.AddWithValue("@publishDate", (object)publishDate ?? DBNull.Value);
                 sqlcommand.Parameters.AddWithValue("@ListDescription", listDescription);
-                sqlcommand.Parameters.AddWithValue("@ExDate", expDate);
+                sqlcommand.Parameters.AddWithValue("@ExDate", (object)expDate ?? DBNull.Value);
                 sqlcommand.Parameters.AddWithValue("@IsCall", isCall);
                 sqlcommand.Parameters.AddWithValue("@IsContactUs", isContactUs);
                 sqlcommand.Parameters.AddWithValue("@IsPhotoCapture", isPhotoCapture);
                 sqlcommand.Parameters.AddWithValue("@IsRepeat", isRepeat);
-                sqlcommand.Parameters.AddWithValue("@ParentCalendarId", parentCalendarId);
+                sqlcommand.Parameters.AddWithValue("@ParentCalendarId", (object)parentCalendarId ?? DBNull.Value);
                 sqlcommand.Parameters.AddWithValue("@UserModuleId", userModuleId);
                 // ExecuteScalar reads the first column of the first row. Convert.ToInt32 turns a
                 // null result (no rows) into 0 but throws InvalidCastException on DBNull.
@@ -431,8 +431,8 @@ namespace SOLLANOR
                 sqlcommand.Parameters.AddWithValue("@IsPublished", isPublish);
                 sqlcommand.Parameters.AddWithValue("@CreatedUser", createdUser);
                 sqlcommand.Parameters.AddWithValue("@EditHtml", pEditHtml);
-                sqlcommand.Parameters.AddWithValue("@PublishedBy", publishedBy);
-                sqlcommand.Parameters.AddWithValue("@publishDate", publishDate);
+                sqlcommand.Parameters.AddWithValue("@PublishedBy", (object)publishedBy ?? DBNull.Value);
+                sqlcommand.Parameters.AddWithValue("@publishDate", (object)publishDate ?? DBNull.Value);
                 sqlcommand.Parameters.AddWithValue("@Location", Location);
                 sqlcommand.Parameters.AddWithValue("@Type", Type);
                 sqlcommand.Parameters.AddWithValue("@GoogleCalendarID", googleCalID);
@@ -641,7 +641,7 @@ namespace SOLLANOR
                 sqlcommand.Parameters.AddWithValue("@UserID", userID);
                 sqlcommand.Parameters.AddWithValue("@ModifiedUserID", createdUser);
                 sqlcommand.Parameters.AddWithValue("@CalendarId", calendarId);
-                sqlcommand.Parameters.AddWithValue("@PublishDate", publishDate);
+                sqlcommand.Parameters.AddWithValue("@PublishDate", (object)publishDate ?? DBNull.Value);
                 sqlcommand.Parameters.AddWithValue("@IsPublished", isPublished);
                 sqlcommand.ExecuteNonQuery();
             }

@@ -78,13 +78,11 @@ namespace SOLLANOR
                 cmdsql.Parameters.AddWithValue("@Description", pDescription);
                 cmdsql.Parameters.AddWithValue("@SurveyTypeID", pSurveyTypeID);
                 cmdsql.Parameters.AddWithValue("@ThankseMSG", pThanksMessage);
-                // A null pExDate, pPublishDate or pPublishBy boxes to null, so that parameter goes
-                // out with no value instead of DBNull. The procedure then uses its own default or
-                // reports the parameter as not supplied.
-                cmdsql.Parameters.AddWithValue("@Expiration_Date", pExDate);
+                // A null pExDate, pPublishDate or pPublishBy is sent as DBNull.
+                cmdsql.Parameters.AddWithValue("@Expiration_Date", (object)pExDate ?? DBNull.Value);
                 cmdsql.Parameters.AddWithValue("@IsPrivate", pIsPrivate);
-                cmdsql.Parameters.AddWithValue("@Publish_Date", pPublishDate);
-                cmdsql.Parameters.AddWithValue("@Published_By", pPublishBy);
+                cmdsql.Parameters.AddWithValue("@Publish_Date", (object)pPublishDate ?? DBNull.Value);
+                cmdsql.Parameters.AddWithValue("@Published_By", (object)pPublishBy ?? DBNull.Value);
                 cmdsql.Parameters.AddWithValue("@IsPublished", pIsPublish);
                 cmdsql.Parameters.AddWithValue("@CUserId", cUserId);
 
@@ -469,7 +467,7 @@ namespace SOLLANOR
         }
 
         /// <summary>
-        /// A null publishDate is sent with no value, as in Insert_Update_Survey. flag and
+        /// A null publishDate is sent as DBNull, as in Insert_Update_Survey. flag and
         /// isPublished both go through unchanged.
         /// </summary>
         public static void SurveyPublish_Unpublish(bool flag, int userID, int mUserID, int SID,DateTime? publishDate, bool isPublished)
@@ -483,7 +481,7 @@ namespace SOLLANOR
                 cmdsql.Parameters.AddWithValue("@UserID", userID);
                 cmdsql.Parameters.AddWithValue("@ModifiedUserID", mUserID);
                 cmdsql.Parameters.AddWithValue("@SID", SID);
-                cmdsql.Parameters.AddWithValue("@PublishDate", publishDate);
+                cmdsql.Parameters.AddWithValue("@PublishDate", (object)publishDate ?? DBNull.Value);
                 cmdsql.Parameters.AddWithValue("@IsPublished", isPublished);
 
                 cmdsql.ExecuteNonQuery();

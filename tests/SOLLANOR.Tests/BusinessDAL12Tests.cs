@@ -98,11 +98,15 @@ namespace SOLLANOR.Tests
         }
 
         [Fact]
-        public void AChangedStatusMovesTheOrderToItsTab()
+        public void AChangedStatusMovesTheOrderToItsTabAndKeepsItsAdmin()
         {
-            int id = (int)NewAppOrder(out string name)["AppOrderStatusID"];
+            DataRow row = NewAppOrder(out string name);
+            int id = (int)row["AppOrderStatusID"];
+            BusinessDAL.Insert_Update_AppProcessStatus((int)row["AppOrderID"], (int)row["UserID"], (int)row["ProfileID"], null, null, null,
+                null, null, null, null, null, null, null, null, id, 9, null, null, null, null);
 
             BusinessDAL.ChangeBrandedAppOrderStatus(id, 5);
+            Assert.Equal(9, Rows(BusinessDAL.GetBrandedAppOrderStatusDetails(id)).Single()["Assigned_CS"]);
             Assert.Empty(Rows(BusinessDAL.GetManageBrandedAppOrderStatus(1, name, null)));
             Assert.Equal(id, Rows(BusinessDAL.GetManageBrandedAppOrderStatus(2, name, "")).Single()["AppOrderStatusID"]);
             Assert.Contains(Rows(BusinessDAL.GetAppOrderStatusByStatusID(5, 2)), r => (int)r["AppOrderStatusID"] == id);

@@ -43,7 +43,7 @@ $$;
 
 -- Publishes or unpublishes the user's item; @Flag true also sets its publish date (now where none is given).
 create function usp_updatecustommodulepublish(p_flag boolean, p_userid int, p_modifieduserid int, p_customid int,
-    p_ispublished boolean, p_publishdate timestamp default null)
+    p_ispublished boolean, p_publishdate timestamp)
 returns void language sql as $$
     update custom_items
     set ispublished = p_ispublished,
@@ -93,9 +93,9 @@ $$;
 -- Inserts the item (@Custom_ID 0) or updates it; returns its id (no row for an unknown id).
 create function usp_addupdateitem(p_profile_id int, p_user_id int, p_created_user int, p_custom_id int,
     p_custommodule_id int, p_moduleid int, p_isarchive boolean, p_iscall boolean, p_isphotocapture boolean,
-    p_iscontactus boolean, p_ispublished boolean, p_bulletin_title varchar default null, p_bulletin_html text default null,
-    p_bulletin_xml text default null, p_expiration_date timestamp default null, p_publish_date timestamp default null,
-    p_published_by int default null, p_printerhtml text default null, p_customxml text default null,
+    p_iscontactus boolean, p_ispublished boolean, p_expiration_date timestamp, p_publish_date timestamp, p_published_by int,
+    p_bulletin_title varchar default null, p_bulletin_html text default null, p_bulletin_xml text default null,
+    p_printerhtml text default null, p_customxml text default null,
     p_listdescription text default null, p_bulletin_category varchar default null)
 returns table (customid int) language plpgsql as $$
 begin

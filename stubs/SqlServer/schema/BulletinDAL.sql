@@ -116,10 +116,10 @@ $$;
 -- It is published where it has a publisher (@Published_By).
 create function usp_insert_update_bulletindetails(p_bulletin_id int, p_template_bid int, p_created_user int,
     p_modified_user int, p_isarchive boolean, p_user_id int, p_profile_id int, p_iscall boolean, p_isphotocapture boolean,
-    p_iscontactus boolean, p_isprivate boolean, p_ispublic boolean, p_isdesktoppoc boolean default false,
+    p_iscontactus boolean, p_isprivate boolean, p_ispublic boolean, p_expiration_date timestamp, p_publish_date timestamp,
+    p_published_by int, p_isdesktoppoc boolean default false,
     p_bulletin_title varchar default null, p_bulletin_html text default null, p_bulletin_xml text default null,
-    p_expiration_date timestamp default null, p_publish_date timestamp default null, p_category varchar default null,
-    p_published_by int default null, p_printerhtml text default null, p_customxml text default null,
+    p_category varchar default null, p_printerhtml text default null, p_customxml text default null,
     p_listdescription text default null)
 returns table (bulletin_id int) language plpgsql as $$
 begin
@@ -170,7 +170,7 @@ $$;
 
 -- Publishes or unpublishes the user's bulletin; @Flag is not used.
 create function usp_updatebulletinpublish(p_flag boolean, p_userid int, p_modifieduserid int, p_bulletinid int,
-    p_ispublished boolean, p_publishdate timestamp default null)
+    p_ispublished boolean, p_publishdate timestamp)
 returns void language sql as $$
     update bulletins
     set ispublished = p_ispublished, publish_date = p_publishdate,
@@ -295,10 +295,10 @@ returns table (schid int, bulletinid int, bulletin_title varchar, schdulebulleti
     order by s.sendingdate desc, s.schid desc
 $$;
 
--- Turns the profile's bulletin's active status over (@ID: the acting user).
-create function usp_updatebusinessbulletinstatus(p_bulletinid int, p_profileid int, p_id int)
+-- Sets the profile's bulletin's active status to @Status (@ID: the acting user).
+create function usp_updatebusinessbulletinstatus(p_bulletinid int, p_status boolean, p_profileid int, p_id int)
 returns void language sql as $$
-    update bulletins set status = not status, modified_user = p_id, modifieddate = now()
+    update bulletins set status = p_status, modified_user = p_id, modifieddate = now()
     where bulletin_id = p_bulletinid and profile_id = p_profileid
 $$;
 

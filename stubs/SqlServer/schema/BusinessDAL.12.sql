@@ -61,11 +61,11 @@ create view branded_app_order_list as
 -- Saves the order's process record: the record @AppOrderStatusID, else the order's record, else a new one (as a new
 -- order). A value not sent keeps the stored one.
 create function usp_insert_update_brandedapporderstatus(p_apporderid int, p_userid int, p_profileid int,
-    p_apporderstatusid int, p_logo varchar default null, p_appicon varchar default null,
+    p_apporderstatusid int, p_assigned_cs int, p_logo varchar default null, p_appicon varchar default null,
     p_appdescription varchar default null, p_splashcotent varchar default null,
     p_appshortdescription varchar default null, p_appkeywords varchar default null, p_ios_url varchar default null,
     p_android_url varchar default null, p_windows_url varchar default null, p_website_url varchar default null,
-    p_assigned_cs int default null, p_appstoreicon varchar default null, p_printableappstoreicon varchar default null,
+    p_appstoreicon varchar default null, p_printableappstoreicon varchar default null,
     p_appdisplayname varchar default null, p_backgroundicon varchar default null,
     p_qrcode_store_url varchar default null)
 returns void language plpgsql as $$
@@ -158,10 +158,11 @@ returns setof branded_app_order_list language sql as $$
     select * from branded_app_order_list where apporderstatusid = p_apporderstatusid
 $$;
 
--- Moves the order's record @AppStatusOrderID to the status. @Assigned_CS (the DAL sends the status there) is not kept.
-create function usp_changeapporderstatus(p_appstatusorderid int, p_statusid int, p_assigned_cs int default null)
+-- Moves the order's record @AppStatusOrderID to the status; a NULL @Assigned_CS keeps the admin handling it.
+create function usp_changeapporderstatus(p_appstatusorderid int, p_statusid int, p_assigned_cs int)
 returns void language sql as $$
-    update branded_app_order_statuses set statusid = p_statusid, modifieddate = now()
+    update branded_app_order_statuses
+    set statusid = p_statusid, assigned_cs = coalesce(p_assigned_cs, assigned_cs), modifieddate = now()
     where apporderstatusid = p_appstatusorderid
 $$;
 

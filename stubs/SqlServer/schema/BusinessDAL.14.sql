@@ -108,7 +108,7 @@ $$;
 -- Saves a client's request for a branded app order: a new one where @BrandedApp_RequestID is 0, else the one it
 -- names (a value not sent keeps what is stored).
 create function usp_insert_update_brandedapprequest(p_brandedapp_requestid int, p_brandedapp_orderid int,
-    p_userid int, p_profileid int, p_apporderstatusid int, p_assigned_cs int default null, p_logo varchar default null,
+    p_userid int, p_profileid int, p_apporderstatusid int, p_assigned_cs int, p_logo varchar default null,
     p_appicon varchar default null, p_appdescription varchar default null, p_splashcotent varchar default null,
     p_appshortdescription varchar default null, p_appkeywords varchar default null, p_appupdate varchar default null,
     p_appstoreicon varchar default null, p_printableappstoreicon varchar default null,
@@ -223,8 +223,8 @@ $$;
 
 -- Records a step of a content item's approval; returns its id.
 create function usp_insertapprovalproccessdetails(p_publish_date timestamp, p_uid int, p_surveyid int,
-    p_businessupdateid int, p_eventid int, p_customid int, p_bulletinid int, p_remarks varchar default null,
-    p_initials varchar default null, p_userid int default null, p_hdnprocess varchar default null,
+    p_businessupdateid int, p_eventid int, p_customid int, p_bulletinid int, p_userid int, p_remarks varchar default null,
+    p_initials varchar default null, p_hdnprocess varchar default null,
     p_idtype varchar default null, p_calendertype varchar default null)
 returns table (id int) language sql as $$
     insert into approval_process_details (remarks, publish_date, uid, initials, userid, surveyid, hdnprocess, idtype,

@@ -262,9 +262,9 @@ $$;
 -- Inserts the update (@UpdateId 0) or changes it (@ID: the user who saves it); returns its id (no row for an unknown id).
 create function usp_insertbusinessupdatedetailsnew(p_updateid int, p_profileid int, p_status boolean,
     p_ispublished boolean, p_ispublic boolean, p_id int, p_iscall boolean, p_iscontactus boolean,
+    p_publish_date timestamp, p_published_by int, p_exdate timestamp,
     p_isdesktoppoc boolean default false, p_updatetext text default null, p_updatetitle varchar default null,
-    p_updatename varchar default null, p_publish_date timestamp default null, p_edithtml text default null,
-    p_published_by int default null, p_listdescription text default null, p_exdate timestamp default null)
+    p_updatename varchar default null, p_edithtml text default null, p_listdescription text default null)
 returns table (updateid int) language plpgsql as $$
 begin
     if coalesce(p_updateid, 0) <= 0 then
@@ -359,7 +359,7 @@ $$;
 
 -- Publishes or unpublishes the user's update, or all the user's updates where @Flag is true.
 create function usp_updatepublishedupdates(p_flag boolean, p_userid int, p_modifieduserid int, p_updateid int,
-    p_ispublished boolean, p_publishdate timestamp default null)
+    p_ispublished boolean, p_publishdate timestamp)
 returns void language sql as $$
     update business_updates
     set ispublished = p_ispublished, publish_date = p_publishdate, published_by = p_modifieduserid,

@@ -4,9 +4,8 @@
 create function usp_insertcalendaraddondetails(p_calendarid int, p_profileid int, p_userid int, p_eventtitle varchar,
     p_eventstartdate timestamp, p_eventenddate timestamp, p_ispublished boolean, p_createduser int,
     p_iscall boolean, p_iscontactus boolean, p_isphotocapture boolean, p_isrepeat boolean, p_usermoduleid int,
-    p_eventdesc text default null, p_edithtml text default null, p_listdescription text default null,
-    p_publishedby int default null, p_publishdate timestamp default null, p_exdate timestamp default null,
-    p_parentcalendarid int default null)
+    p_publishedby int, p_publishdate timestamp, p_exdate timestamp, p_parentcalendarid int,
+    p_eventdesc text default null, p_edithtml text default null, p_listdescription text default null)
 returns table (calendarid int) language plpgsql as $$
 begin
     if coalesce(p_calendarid, 0) <= 0 then
@@ -239,8 +238,8 @@ $$;
 -- Inserts (@CalendarID 0) or updates an event brought from a Google calendar; returns its id.
 create function usp_insertgmaileventdetailsinmanagelist(p_calendarid int, p_profileid int, p_userid int, p_eventtitle varchar,
     p_eventstartdate timestamp, p_eventenddate timestamp, p_ispublished boolean, p_createduser int, p_calendaraddonid int,
-    p_eventdesc text default null, p_edithtml text default null, p_publishedby int default null,
-    p_publishdate timestamp default null, p_location varchar default null, p_type varchar default null,
+    p_publishedby int, p_publishdate timestamp, p_eventdesc text default null, p_edithtml text default null,
+    p_location varchar default null, p_type varchar default null,
     p_googlecalendarid varchar default null, p_googlecalendarname varchar default null)
 returns table (calendarid int) language plpgsql as $$
 begin
@@ -311,7 +310,7 @@ $$;
 
 -- Publishes or unpublishes the user's event; @Flag true its occurrences too.
 create function usp_updatecalendarpublish(p_flag boolean, p_userid int, p_modifieduserid int, p_calendarid int,
-    p_ispublished boolean, p_publishdate timestamp default null)
+    p_ispublished boolean, p_publishdate timestamp)
 returns void language sql as $$
     update calendars
     set ispublished = p_ispublished, publishdate = p_publishdate, publishedby = p_modifieduserid,

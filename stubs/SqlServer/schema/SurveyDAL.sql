@@ -14,9 +14,8 @@ $$;
 -- Saves a survey: a new one where @SurveyID is 0, else the one it names (no row if there is none); returns its id.
 -- @UserID is the owner, @CUserId the user who saves it.
 create function usp_insert_update_suvery(p_surveyid int, p_profileid int, p_userid int, p_name varchar,
-    p_surveytypeid int, p_isprivate boolean, p_ispublished boolean, p_cuserid int, p_description varchar default null,
-    p_thanksemsg varchar default null, p_expiration_date timestamp default null, p_publish_date timestamp default null,
-    p_published_by int default null)
+    p_surveytypeid int, p_isprivate boolean, p_ispublished boolean, p_cuserid int, p_expiration_date timestamp,
+    p_publish_date timestamp, p_published_by int, p_description varchar default null, p_thanksemsg varchar default null)
 returns table (surveyid int) language plpgsql as $$
 begin
     if p_surveyid > 0 then
@@ -243,7 +242,7 @@ $$;
 
 -- @Flag publishes the survey (live now where @IsPublished, else due at @PublishDate) or, where false, unpublishes it.
 create function usp_survey_publish_unpublish(p_flag boolean, p_userid int, p_modifieduserid int, p_sid int,
-    p_ispublished boolean, p_publishdate timestamp default null)
+    p_ispublished boolean, p_publishdate timestamp)
 returns void language sql as $$
     update surveys
     set ispublished = p_flag and p_ispublished,
