@@ -763,11 +763,11 @@ namespace SOLLANOR
                 SqlCommand cmd = new SqlCommand("usp_GetSmartConnectSearch", conSQL);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@CategoryID", CategoryID);
-                // Casting a null DateTime? to object gives null, not DBNull.Value, so an omitted
-                // date is not sent and the procedure's default applies. A procedure without a
-                // default fails with a missing-parameter error.
-                cmd.Parameters.AddWithValue("@startDate", (object)startDate);
-                cmd.Parameters.AddWithValue("@endDate", (object)endDate);
+                // A null DateTime? is passed on as null, not DBNull.Value, so an omitted date is
+                // not sent and the procedure's default applies. A procedure without a default
+                // fails with a missing-parameter error.
+                cmd.Parameters.AddWithValue("@startDate", startDate);
+                cmd.Parameters.AddWithValue("@endDate", endDate);
                 cmd.Parameters.AddWithValue("@searchText", searchText);
                 cmd.Parameters.AddWithValue("@ProfileID", ProfileID);
                 cmd.Parameters.AddWithValue("@IsArchive", IsArchive);

@@ -27,23 +27,23 @@ namespace SOLLANOR
         /// </summary>
         public partial class OrderDetails
         {
-            private Nullable<int> ca;
-            private decimal cb;
-            private decimal cc;
-            private decimal cd;
-            private string ce;
-            private int cf;
-            private decimal cg;
-            private Nullable<int> ch;
-            private Nullable<int> ci;
-            private Nullable<int> cj;
-            private bool ck;
-            private string cl;
-            private int cm;
-            private string cn;
-            private int co;
-            private Nullable<int> cp;
-            private bool cq;
+            private Nullable<int> _Sub_SubscriptionID;
+            private decimal _Total;
+            private decimal _Discount;
+            private decimal _Billable;
+            private string _DiscountCode;
+            private int _RequestType;
+            private decimal _Renewal;
+            private Nullable<int> _SubscriptionPeriod;
+            private Nullable<int> _MemorySize;
+            private Nullable<int> _PromoCodeId;
+            private bool _RenewalLifeTime;
+            private string _PayerId;
+            private int _OrderId;
+            private string _AccessType;
+            private int _Quantity;
+            private Nullable<int> _ParentOrderDetailsID;
+            private bool _IsPackageItem;
 
             /// <summary>
             /// SUBSCRIPTION ID in Case of RENEWAL
@@ -52,34 +52,34 @@ namespace SOLLANOR
             {
                 // Null means a new subscription; a value ties the order to an existing
                 // subscription being renewed.
-                get { return ca; }
-                set { ca = value; }
+                get { return _Sub_SubscriptionID; }
+                set { _Sub_SubscriptionID = value; }
             }
             /// <summary>
             /// TOTAL AMOUNT
             /// </summary>
             public decimal Total
             {
-                // The shown code never checks that Billable equals Total minus Discount; callers
+                // Nothing here checks that Billable equals Total minus Discount; callers
                 // that need the two to agree must keep them in step.
-                get { return cb; }
-                set { cb = value; }
+                get { return _Total; }
+                set { _Total = value; }
             }
             /// <summary>
             /// DISCOUNT
             /// </summary>
             public decimal Discount
             {
-                get { return cc; }
-                set { cc = value; }
+                get { return _Discount; }
+                set { _Discount = value; }
             }
             /// <summary>
             /// PAYABLE
             /// </summary>
             public decimal Billable
             {
-                get { return cd; }
-                set { cd = value; }
+                get { return _Billable; }
+                set { _Billable = value; }
             }
             /// <summary>
             /// DISCOUNT_CODE APPLIED
@@ -88,24 +88,24 @@ namespace SOLLANOR
             {
                 // May stay null when no code was applied; PromoCodeId is a separate field and
                 // nothing here keeps the two consistent.
-                get { return ce; }
-                set { ce = value; }
+                get { return _DiscountCode; }
+                set { _DiscountCode = value; }
             }
             /// <summary>
             /// RequestType
             /// </summary>
             public int RequestType
             {
-                get { return cf; }
-                set { cf = value; }
+                get { return _RequestType; }
+                set { _RequestType = value; }
             }
             /// <summary>
             /// RENEWAL POSSIBLE
             /// </summary>
             public decimal Renewal
             {
-                get { return cg; }
-                set { cg = value; }
+                get { return _Renewal; }
+                set { _Renewal = value; }
             }
             /// <summary>
             /// SUBSCRIPTION PERIOD IN MONTHS
@@ -114,8 +114,8 @@ namespace SOLLANOR
             {
                 // Nullable so that an order without a fixed period can be told apart from a period
                 // of zero months.
-                get { return ch; }
-                set { ch = value; }
+                get { return _SubscriptionPeriod; }
+                set { _SubscriptionPeriod = value; }
             }
 
             /// <summary>
@@ -124,56 +124,56 @@ namespace SOLLANOR
             public Nullable<int> MemorySize
             {
                 // Null when the order carries no upload memory size.
-                get { return ci; }
-                set { ci = value; }
+                get { return _MemorySize; }
+                set { _MemorySize = value; }
             }
             /// <summary>
             /// PROMO CODE ID
             /// </summary>
             public Nullable<int> PromoCodeId
             {
-                get { return cj; }
-                set { cj = value; }
+                get { return _PromoCodeId; }
+                set { _PromoCodeId = value; }
             }
             /// <summary>
             /// RENEWAL LIFE TIME
             /// </summary>
             public bool RenewalLifeIme
             {
-                get { return ck; }
-                set { ck = value; }
+                get { return _RenewalLifeTime; }
+                set { _RenewalLifeTime = value; }
             }
             /// <summary>
             /// PAYER ID
             /// </summary>
             public string PayerId
             {
-                get { return cl; }
-                set { cl = value; }
+                get { return _PayerId; }
+                set { _PayerId = value; }
             }
             /// <summary>
             /// ORDER ID
             /// </summary>
             public int OrderId
             {
-                get { return cm; }
-                set { cm = value; }
+                get { return _OrderId; }
+                set { _OrderId = value; }
             }
             /// <summary>
             /// ACCESS TYPE
             /// </summary>
             public string AccessType
             {
-                get { return cn; }
-                set { cn = value; }
+                get { return _AccessType; }
+                set { _AccessType = value; }
             }
             /// <summary>
             /// QUANTITY
             /// </summary>
             public int Quantity
             {
-                get { return co; }
-                set { co = value; }
+                get { return _Quantity; }
+                set { _Quantity = value; }
             }
             /// <summary>
             /// PARENT ORDER HIERARCHY FOR ADDON
@@ -182,16 +182,16 @@ namespace SOLLANOR
             {
                 // Null for a top-level item; an add-on points at the order detail row it belongs
                 // to.
-                get { return cp; }
-                set { cp = value; }
+                get { return _ParentOrderDetailsID; }
+                set { _ParentOrderDetailsID = value; }
             }
             /// <summary>
             /// IS THIS ITEM PART OF PACKAGE
             /// </summary>
             public bool IsPackageItem
             {
-                get { return cq; }
-                set { cq = value; }
+                get { return _IsPackageItem; }
+                set { _IsPackageItem = value; }
             }
         }
         /// <summary>

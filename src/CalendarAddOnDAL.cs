@@ -42,7 +42,6 @@ namespace SOLLANOR
         /// <returns></returns>
         public static int InsertCalendarAddOnDetails(int calendarId, int profileId, int userId, string eventTitle, string description, string startDate, string endDate, int cUserId, bool isCall, bool isContactUs, bool isPhotoCapture, string editHtml, string listDescription, bool isPublished, int? publishedBy, DateTime? publishDate, DateTime? expDate, bool isRepeat, int? parentCalendarId, int userModuleId)
         {
-            DataTable dt = new DataTable("CalendarAddOn");
             int result = 0;
             // The connection is taken before try, so a failure inside GetSQLConnection escapes
             // without reaching the release in finally.

@@ -58,16 +58,14 @@ namespace SOLLANOR
         public static string GetScheduledCount(int DetailID, int flag)
         {
             SqlConnection thisConnection = ConnectionManager.Instance.GetSQLConnection();
-            // This DataSet is never filled or read.
-            DataSet dsGetPhoneModels = new DataSet();
             try
             {
                 SqlCommand cmdStatus = new SqlCommand("usp_GetScheduledCount", thisConnection);
                 cmdStatus.CommandType = CommandType.StoredProcedure;
                 cmdStatus.Parameters.AddWithValue("@newsletterdetail_id", DetailID);
                 cmdStatus.Parameters.AddWithValue("@flag", flag);
-                int abc = Convert.ToInt32(cmdStatus.ExecuteScalar());
-                return abc.ToString();
+                int scheduledCount = Convert.ToInt32(cmdStatus.ExecuteScalar());
+                return scheduledCount.ToString();
             }
             catch (Exception ex)
             {
@@ -82,7 +80,6 @@ namespace SOLLANOR
         public static void RemainingScheduledEmailsCount(int user_id, int profile_id, int TotalEmails, out int RemainingEmailCount)
         {
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
-            DataSet dsGetPhoneModels = new DataSet();
             try
             {
 
@@ -1532,8 +1529,6 @@ namespace SOLLANOR
         public static string GetTabNameByType(int userId, string tabType)
         {
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
-            // This DataSet is never used.
-            DataSet ds = new DataSet();
             try
             {
                 SqlCommand cmd = new SqlCommand("usp_GetTabNameByType", conn);
