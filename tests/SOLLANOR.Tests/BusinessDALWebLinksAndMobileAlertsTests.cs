@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL10Tests
+    public class BusinessDALWebLinksAndMobileAlertsTests
     {
         static readonly Random random = new Random();
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL11Tests
+    public class BusinessDALBillingAndOrdersTests
     {
         static readonly Random random = new Random();
 

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL8Tests
+    public class BusinessDALMusicAndReviewsTests
     {
         static readonly Random Rnd = new Random(Guid.NewGuid().GetHashCode());
 
@@ -60,7 +60,7 @@ namespace SOLLANOR.Tests
         public void ActiveMusicIsListedInPlaySequenceDefaultFirstAndChanged()
         {
             int profile = NewId(), user = NewId();
-            // Music files are written by BusinessDAL.7.cs (usp_InsertBGMusicFileDetails).
+            // Music files are written by BusinessDAL.PhotosAndBusinessHours.cs (usp_InsertBGMusicFileDetails).
             BusinessDAL.InsertBGMusicFileDetails(profile, user, 2, "/music/a.mp3", false, true, "a.mp3", user);
             BusinessDAL.InsertBGMusicFileDetails(profile, user, 1, "/music/b.mp3", true, true, "b.mp3", user);
             BusinessDAL.InsertBGMusicFileDetails(profile, user, 3, "/music/c.mp3", false, false, "c.mp3", user);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL13Tests
+    public class BusinessDALAlbumsAndCannedMessagesTests
     {
         static readonly Random random = new Random();
 

@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.8.cs.
+-- Procedures of src/BusinessDAL.MusicAndReviews.cs.
 
 -- The profile's active music files, its default file first.
 create function usp_getactivebgmusic(p_profile_id int)

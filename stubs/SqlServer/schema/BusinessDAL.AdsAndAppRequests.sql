@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.14.cs.
+-- Procedures of src/BusinessDAL.AdsAndAppRequests.cs.
 
 -- Saves a banner ad of the profile: a new one where @BannerAdId is 0, else the one it names.
 create function usp_insert_bannerads(p_banneradid int, p_profileid int, p_userid int, p_orderno int,

@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.16.cs.
+-- Procedures of src/BusinessDAL.SettingsAndQRReports.cs.
 
 -- Saves the page's settings as new (@CustomizeSettingsID 0) or over the profile's row @CustomizeSettingsID; returns its id.
 create function usp_insertusercustomizesettings(p_customizesettingsid int, p_profileid int, p_userid int,

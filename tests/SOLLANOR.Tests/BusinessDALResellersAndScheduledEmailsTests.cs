@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL5Tests
+    public class BusinessDALResellersAndScheduledEmailsTests
     {
         static readonly Random random = new Random();
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL3Tests
+    public class BusinessDALActivationAndCategoriesTests
     {
         static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N");
 
@@ -86,7 +86,7 @@ namespace SOLLANOR.Tests
             Assert.Equal(invitation, row["InvitationID"]);
             Assert.Equal("Accepted", row["Status"]);
             Assert.Equal(profile, row["ReceiveProfileID"]);
-            // The owner's link to the member is BusinessDAL.2's InsertGeneraltabDetails, not made here.
+            // The owner's link to the member is BusinessDAL.AffiliatesAndGeneralTab's InsertGeneraltabDetails, not made here.
             Assert.Equal(0, BusinessDAL.VerifyGeneraltabDetailsByProfileID(owner, profile));
         }
 

@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.9.cs.
+-- Procedures of src/BusinessDAL.ToolsAndProfileTabs.cs.
 
 create function usp_deletetempmailinglistdetails(p_userid int)
 returns void language sql as $$

@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.5.cs.
+-- Procedures of src/BusinessDAL.ResellersAndScheduledEmails.cs.
 
 -- 1 where the user has a contact group of this name already, else 0.
 create function usp_checklistinggroupname(p_userid int, p_groupname varchar)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL9Tests
+    public class BusinessDALToolsAndProfileTabsTests
     {
         static readonly Random random = new Random();
 

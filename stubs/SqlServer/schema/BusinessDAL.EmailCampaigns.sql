@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.6.cs.
+-- Procedures of src/BusinessDAL.EmailCampaigns.cs.
 
 -- The sendings of the email's campaigns, the earliest first.
 create function usp_getscheduledemaildetailsbyemailid(p_emailid int)

@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.3.cs.
+-- Procedures of src/BusinessDAL.ActivationAndCategories.cs.
 
 -- Saves the business profile of a user invited to a general tab (a new one where @ProfileID is 0, else the one it
 -- names) and records the invitation of @UniqueID from @GeneraltabProfileId where none is recorded yet; returns the

@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.15.cs.
+-- Procedures of src/BusinessDAL.SubAppsAndSmartConnect.cs.
 
 -- 1 where the profile may use the module of the button type: it has such an active button not past its expiry date,
 -- or bought the add-on of that type; else 0.

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL14Tests
+    public class BusinessDALAdsAndAppRequestsTests
     {
         static readonly Random random = new Random();
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL7Tests
+    public class BusinessDALPhotosAndBusinessHoursTests
     {
         // The sample photos of profile_photos.sql belong to this made-up profile.
         const int PhotoProfile = 990001;
@@ -27,7 +27,7 @@ namespace SOLLANOR.Tests
                 "2024-12-31", "1 Main St", "", "Town", "ST", "12345", "US", "card", "4111111111111111", "Ann", "Lee", 12, 2030,
                 "123", "Visa", false);
 
-        // A campaign of the email @emailID, made through BusinessDAL.5.cs.
+        // A campaign of the email @emailID, made through BusinessDAL.ResellersAndScheduledEmails.cs.
         static int NewCampaign(int user, int emailID) =>
             BusinessDAL.InsertEmailScheduleHistory(0, user, 1, 1, emailID, 1, DateTime.Now, DateTime.Now);
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL15Tests
+    public class BusinessDALSubAppsAndSmartConnectTests
     {
         static readonly Random random = new Random();
 

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL12Tests
+    public class BusinessDALBrandedAppOrdersTests
     {
         static readonly Random random = new Random();
 

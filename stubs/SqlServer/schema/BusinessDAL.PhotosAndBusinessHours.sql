@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.7.cs.
+-- Procedures of src/BusinessDAL.PhotosAndBusinessHours.cs.
 
 create function usp_getusercontactdetailsbyuseridandemail(p_userid int, p_emailaddress varchar)
 returns setof user_contacts language sql as $$

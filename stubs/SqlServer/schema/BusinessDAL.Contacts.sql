@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.4.cs.
+-- Procedures of src/BusinessDAL.Contacts.cs.
 
 -- The profile's three best active reviews, newest first among equal ratings.
 create function usp_gettop3businessreviews(p_profileid int)

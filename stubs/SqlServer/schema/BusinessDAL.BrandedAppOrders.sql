@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.12.cs.
+-- Procedures of src/BusinessDAL.BrandedAppOrders.cs.
 
 create function usp_getorderdetailsbyorderid(p_orderid int)
 returns setof order_details language sql as $$

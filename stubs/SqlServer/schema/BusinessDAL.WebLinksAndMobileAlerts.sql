@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.10.cs.
+-- Procedures of src/BusinessDAL.WebLinksAndMobileAlerts.cs.
 
 -- Deletes a user who never completed registration (not yet active), with the profiles the user began.
 create function usp_deletenonregistereduser(p_userid int)

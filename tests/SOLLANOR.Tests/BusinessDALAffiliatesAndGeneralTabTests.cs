@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL2Tests
+    public class BusinessDALAffiliatesAndGeneralTabTests
     {
         static readonly Random random = new Random();
 

@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.13.cs.
+-- Procedures of src/BusinessDAL.AlbumsAndCannedMessages.cs.
 
 -- Keeps how the site's launch video plays for the user (@PlayType).
 create function usp_updatelaunchplay(p_userid int, p_playtype varchar default null)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL4Tests
+    public class BusinessDALContactsTests
     {
         static readonly Random random = new Random();
 

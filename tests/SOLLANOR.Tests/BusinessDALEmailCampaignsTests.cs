@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL6Tests
+    public class BusinessDALEmailCampaignsTests
     {
         static readonly Random random = new Random();
 

@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.11.cs.
+-- Procedures of src/BusinessDAL.BillingAndOrders.cs.
 
 -- A parent profile: an active profile that has bought sub-apps (an order with requested sub-apps, paid by a
 -- store transaction).

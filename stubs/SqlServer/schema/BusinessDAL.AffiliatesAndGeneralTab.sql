@@ -1,4 +1,4 @@
--- Procedures of src/BusinessDAL.2.cs.
+-- Procedures of src/BusinessDAL.AffiliatesAndGeneralTab.cs.
 
 -- The order with its plan, profile and user, for its invoice.
 create function usp_getinvoicedetailsbyid(p_orderid int)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SOLLANOR.Tests
 {
-    public class BusinessDAL16Tests
+    public class BusinessDALSettingsAndQRReportsTests
     {
         static readonly Random random = new Random();
 
