@@ -745,7 +745,7 @@ namespace SOLLANOR
         public static DataTable GetItemDetailsBySchID(int schID)
         {
             // The table name "BusinessUpdatesInfo" is kept for callers that look it up by name.
-            DataTable dtUser = new DataTable("BusinessUpdatesInfo");
+            DataTable dtItemDetails = new DataTable("BusinessUpdatesInfo");
 
             SqlConnection sqlcon = ConnectionManager.Instance.GetSQLConnection();
             try
@@ -756,8 +756,8 @@ namespace SOLLANOR
 
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
 
-                da.Fill(dtUser);
-                return dtUser;
+                da.Fill(dtItemDetails);
+                return dtItemDetails;
             }
             catch (Exception ex)
             {
@@ -1883,7 +1883,7 @@ namespace SOLLANOR
 
         public static DataSet GetContactByID(int ContactID)
         {
-            DataSet dsGroups = new DataSet();
+            DataSet dsContact = new DataSet();
 
             SqlConnection sqlcon = ConnectionManager.Instance.GetSQLConnection();
             try
@@ -1894,9 +1894,9 @@ namespace SOLLANOR
 
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
 
-                da.Fill(dsGroups);
+                da.Fill(dsContact);
 
-                return dsGroups;
+                return dsContact;
             }
             catch (Exception ex)
             {
@@ -2511,7 +2511,7 @@ namespace SOLLANOR
 
         public static DataSet GetPublicCallIndexContactByID(int ContactID)
         {
-            DataSet dsGroups = new DataSet();
+            DataSet dsContact = new DataSet();
 
             SqlConnection sqlcon = ConnectionManager.Instance.GetSQLConnection();
             try
@@ -2522,9 +2522,9 @@ namespace SOLLANOR
 
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
 
-                da.Fill(dsGroups);
+                da.Fill(dsContact);
 
-                return dsGroups;
+                return dsContact;
             }
             catch (Exception ex)
             {
@@ -2944,7 +2944,7 @@ namespace SOLLANOR
 
        public static DataTable GetAppVerionDetailsByUMID(int pUserID, int pProfileID, int pUMID)
         {
-            DataTable dtManggeAddOns = new DataTable();
+            DataTable dtAppVersionDetails = new DataTable();
 
             SqlConnection con = ConnectionManager.Instance.GetSQLConnection();
             try
@@ -2957,9 +2957,9 @@ namespace SOLLANOR
 
                 SqlDataAdapter dAdapter = new SqlDataAdapter(command);
 
-                dAdapter.Fill(dtManggeAddOns);
+                dAdapter.Fill(dtAppVersionDetails);
 
-                return dtManggeAddOns;
+                return dtAppVersionDetails;
             }
             catch (Exception ex)
             {

@@ -145,7 +145,7 @@ namespace SOLLANOR
         {
             // This stays 0 only if the try block fails, but in that case the method throws, so 0
             // is never actually returned.
-            int billID = 0;
+            int newBulletinID = 0;
             SqlConnection sqlConn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -159,7 +159,7 @@ namespace SOLLANOR
                 // result.ToString() throws. If it returns DBNull, ToString() gives an empty string
                 // and Convert.ToInt32 throws a FormatException. Either way the caller sees an
                 // exception, never a 0 for "not copied".
-                billID = Convert.ToInt32(result.ToString());
+                newBulletinID = Convert.ToInt32(result.ToString());
 
             }
             catch (Exception exc)
@@ -172,7 +172,7 @@ namespace SOLLANOR
             }
             // The value returned is whatever single value the procedure selects first. A copy of
             // bulletin 12 that yields 57 returns 57.
-            return billID;
+            return newBulletinID;
         }
 
         //Rename Content
@@ -773,7 +773,7 @@ namespace SOLLANOR
 
         public static DataTable UpdateBusinessBulletinDetails(int bulletinID)
         {
-            DataTable dService = new DataTable("UpdateId");
+            DataTable dBulletin = new DataTable("UpdateId");
             SqlConnection sqlConnction = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -783,8 +783,8 @@ namespace SOLLANOR
                 sqlCommand.CommandType = CommandType.StoredProcedure;
                 sqlCommand.Parameters.AddWithValue("@Bulletin_ID", bulletinID);
                 SqlDataAdapter ad = new SqlDataAdapter(sqlCommand);
-                ad.Fill(dService);
-                return dService;
+                ad.Fill(dBulletin);
+                return dBulletin;
             }
             catch (Exception exc)
             {

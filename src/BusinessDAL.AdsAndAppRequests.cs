@@ -453,15 +453,15 @@ namespace SOLLANOR
         public static DataTable GetWebLinksByCategoryID(int lnkWeblinkCategory_ID)
         {
             SqlConnection con = ConnectionManager.Instance.GetSQLConnection();
-            DataTable da = new DataTable();
+            DataTable dtWebLinks = new DataTable();
             try
             {
                 SqlCommand cmd = new SqlCommand("USP_GetWebLinksByCategoryID", con);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@Category_ID", lnkWeblinkCategory_ID);
                 SqlDataAdapter ad = new SqlDataAdapter(cmd);
-                ad.Fill(da);
-                return da;
+                ad.Fill(dtWebLinks);
+                return dtWebLinks;
             }
             catch (Exception ex)
             {

@@ -178,7 +178,7 @@ namespace SOLLANOR
         {
             SqlConnection connection = ConnectionManager.Instance.GetSQLConnection();
 
-            DataTable dtWebLink = new DataTable();
+            DataTable dtCustomModules = new DataTable();
             try
             {
                 // create the command and set its properties
@@ -188,9 +188,9 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@UserID", UserID);
 
                 SqlDataAdapter sda = new SqlDataAdapter(cmd);
-                sda.Fill(dtWebLink);
+                sda.Fill(dtCustomModules);
 
-                return dtWebLink;
+                return dtCustomModules;
             }
             catch (Exception e)
             {
@@ -1128,7 +1128,7 @@ namespace SOLLANOR
         {
             // The name "BannerAds" is only the DataTable's TableName. An empty result gives an
             // empty table, not null.
-            DataTable dtSubscribers = new DataTable("BannerAds");
+            DataTable dtBannerAds = new DataTable("BannerAds");
 
             SqlConnection connection = ConnectionManager.Instance.GetSQLConnection();
 
@@ -1151,9 +1151,9 @@ namespace SOLLANOR
                 // Fill's own open/close handling applies here as well.
                 SqlDataAdapter sda = new SqlDataAdapter(cmd);
 
-                sda.Fill(dtSubscribers);
+                sda.Fill(dtBannerAds);
 
-                return dtSubscribers;
+                return dtBannerAds;
             }
             catch (Exception e)
             {

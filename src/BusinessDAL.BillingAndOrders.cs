@@ -68,7 +68,7 @@ namespace SOLLANOR
         public static int BlockUnBlockMessageSenders(int messageID, bool blockFlag, int userID)
         {
             SqlConnection oConnection = ConnectionManager.Instance.GetSQLConnection();
-            int profileUser = 0;
+            int status = 0;
             try
             {
 
@@ -78,8 +78,8 @@ namespace SOLLANOR
                 oCommand.Parameters.AddWithValue("@BlockFlag", blockFlag);
                 oCommand.Parameters.AddWithValue("@UserID", userID);
 
-                profileUser = Convert.ToInt32(oCommand.ExecuteScalar());
-                return profileUser;
+                status = Convert.ToInt32(oCommand.ExecuteScalar());
+                return status;
 
             }
             catch (Exception err)
@@ -97,7 +97,7 @@ namespace SOLLANOR
         public static int BlockUnBlockMessageSenders(string deviceID, int profileID, bool blockFlag, int userID,string pModuleType)
         {
             SqlConnection oConnection = ConnectionManager.Instance.GetSQLConnection();
-            int profileUser = 0;
+            int status = 0;
             try
             {
 
@@ -110,8 +110,8 @@ namespace SOLLANOR
                 oCommand.Parameters.AddWithValue("@ModuleType", pModuleType);
                
 
-                profileUser = Convert.ToInt32(oCommand.ExecuteScalar());
-                return profileUser;
+                status = Convert.ToInt32(oCommand.ExecuteScalar());
+                return status;
 
             }
             catch (Exception err)
@@ -129,7 +129,7 @@ namespace SOLLANOR
         public static int BlockUnBlockSmartConnectSenders(int messageID, bool blockFlag, int userID)
         {
             SqlConnection oConnection = ConnectionManager.Instance.GetSQLConnection();
-            int profileUser = 0;
+            int status = 0;
             try
             {
 
@@ -139,8 +139,8 @@ namespace SOLLANOR
                 oCommand.Parameters.AddWithValue("@BlockFlag", blockFlag);
                 oCommand.Parameters.AddWithValue("@UserID", userID);
 
-                profileUser = Convert.ToInt32(oCommand.ExecuteScalar());
-                return profileUser;
+                status = Convert.ToInt32(oCommand.ExecuteScalar());
+                return status;
 
             }
             catch (Exception err)
@@ -237,7 +237,7 @@ namespace SOLLANOR
 
         public static DataTable GetProfileSubcriptonsByDates(DateTime pStartDate, DateTime pEndDate)
         {
-            DataTable timeZones = new DataTable();
+            DataTable profileSubscriptions = new DataTable();
             SqlConnection oConnection = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -248,8 +248,8 @@ namespace SOLLANOR
                 oCommand.Parameters.AddWithValue("@enddate", pEndDate);
 
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(oCommand);
-                dataAdapter.Fill(timeZones);
-                return timeZones;
+                dataAdapter.Fill(profileSubscriptions);
+                return profileSubscriptions;
             }
             catch (Exception err)
             {
@@ -269,7 +269,7 @@ namespace SOLLANOR
         public static DataTable GetDefaultProfileTabNames(string DomainName)
         {
 
-            DataTable timeZones = new DataTable();
+            DataTable defaultProfileTabs = new DataTable();
             SqlConnection oConnection = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -279,8 +279,8 @@ namespace SOLLANOR
                 oCommand.Parameters.AddWithValue("@DomainName", DomainName);
 
                 SqlDataAdapter dataAdapter = new SqlDataAdapter(oCommand);
-                dataAdapter.Fill(timeZones);
-                return timeZones;
+                dataAdapter.Fill(defaultProfileTabs);
+                return defaultProfileTabs;
             }
             catch (Exception err)
             {

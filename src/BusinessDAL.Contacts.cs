@@ -219,7 +219,7 @@ namespace SOLLANOR
         /// <returns></returns>
         public static DataTable Getprofiledescription(int profileID)
         {
-            DataTable businesstypeoptions = new DataTable("subtypes");
+            DataTable profiledescription = new DataTable("subtypes");
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -229,8 +229,8 @@ namespace SOLLANOR
                 // Usp_getprofiledescription selects.
                 cmd.Parameters.AddWithValue("@profile_ID", profileID);
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
-                da.Fill(businesstypeoptions);
-                return businesstypeoptions;
+                da.Fill(profiledescription);
+                return profiledescription;
             }
             catch (Exception err)
             {
@@ -247,7 +247,7 @@ namespace SOLLANOR
         /// <returns></returns>
         public static int Updateprofiledescription(int profileid, string businessDuration, int noOfEmp, string localMemberships, string businessDescription, string productDescription, int id)
         {
-            DataTable businesstypes = new DataTable("business");
+            DataTable dt = new DataTable("business");
             int count = 0;
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
@@ -268,11 +268,11 @@ namespace SOLLANOR
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
                 // Fill is used instead of ExecuteNonQuery because the procedure returns its result
                 // as a row set, and the first cell of that row set is returned.
-                da.Fill(businesstypes);
-                if (businesstypes != null)
+                da.Fill(dt);
+                if (dt != null)
                 {
                     // Return the first value of the result
-                    count = Convert.ToInt32(businesstypes.Rows[0][0]);
+                    count = Convert.ToInt32(dt.Rows[0][0]);
                 }
                 return count;
             }
@@ -880,7 +880,7 @@ namespace SOLLANOR
         public static int CheckUserContactValidation(string groupName, string email, int userID)
         {
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
-            int couponID = 0;
+            int count = 0;
             try
             {
                 SqlCommand cmd = new SqlCommand("usp_CheckDuplicatecontactingroup", conn);
@@ -894,7 +894,7 @@ namespace SOLLANOR
                 // ExecuteScalar returns null when the procedure selects no row, and
                 // Convert.ToInt32(null) gives 0. A NULL cell arrives as DBNull and throws instead.
                 // With a result of 0 for no rows, a positive value indicates an existing match.
-                couponID = Convert.ToInt32(cmd.ExecuteScalar());
+                count = Convert.ToInt32(cmd.ExecuteScalar());
             }
             catch (Exception err)
             {
@@ -905,9 +905,7 @@ namespace SOLLANOR
             {
                 ConnectionManager.Instance.ReleaseSQLConnection(conn);
             }
-            // The variable name couponID has nothing to do with coupons. It holds the number the
-            // duplicate check returns.
-            return couponID;
+            return count;
         }
         /// <summary>
         /// This function helps to insert the contact group name information

@@ -21,7 +21,7 @@ namespace SOLLANOR
         /// </summary>
         public static DataTable GetCampaignEmailDetails(int emailID)
         {
-            DataTable user = new DataTable("user");
+            DataTable emailDetails = new DataTable("user");
 
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
@@ -32,8 +32,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@EmailID", emailID);
 
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
-                da.Fill(user);
-                return user;
+                da.Fill(emailDetails);
+                return emailDetails;
             }
             catch (Exception ex)
             {
@@ -189,7 +189,7 @@ namespace SOLLANOR
         /// </summary>
         public static DataTable GetEmailSentHistory(int emailID, int profileID)
         {
-            DataTable coupons = new DataTable("Coupons");
+            DataTable sentHistory = new DataTable("Coupons");
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -200,8 +200,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@ProfileID", profileID);
                 
                 SqlDataAdapter da = new SqlDataAdapter(cmd);
-                da.Fill(coupons);
-                return coupons;
+                da.Fill(sentHistory);
+                return sentHistory;
             }
             catch (Exception ex)
             {
@@ -258,7 +258,7 @@ namespace SOLLANOR
         {
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             decimal discountAmount = 0.00m;
-            string temp = string.Empty;
+            string discountText = string.Empty;
             try
             {
                 SqlCommand cmd = new SqlCommand();
@@ -267,14 +267,14 @@ namespace SOLLANOR
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@Reseller_Code", resellerCode);
 
-                temp = Convert.ToString(cmd.ExecuteScalar());
+                discountText = Convert.ToString(cmd.ExecuteScalar());
                 // Convert.ToString turns a null or DBNull scalar into an empty string, so a code
                 // with no match leaves the discount at 0.00.
-                if (temp != "")
+                if (discountText != "")
                 {
                     // Convert.ToDecimal parses with the current culture; a value such as "12.50"
                     // becomes 12.50m, and text that is not a number throws FormatException.
-                    discountAmount = Convert.ToDecimal(temp);
+                    discountAmount = Convert.ToDecimal(discountText);
                 }
             }
             catch (Exception ex)

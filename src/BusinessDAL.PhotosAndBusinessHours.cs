@@ -53,7 +53,7 @@ namespace SOLLANOR
         public static int GetEmailSheduledHistoryCount(int emailID)
         {
             SqlConnection cnn = ConnectionManager.Instance.GetSQLConnection();
-            int unSubCount = 0;
+            int historyCount = 0;
 
             try
             {
@@ -64,8 +64,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@EmailID ", emailID);
                 // Convert.ToInt32 turns a null object into 0 but throws on DBNull.Value, so the
                 // procedure must select a non-null value.
-                unSubCount = Convert.ToInt32(cmd.ExecuteScalar());
-                return unSubCount;
+                historyCount = Convert.ToInt32(cmd.ExecuteScalar());
+                return historyCount;
             }
             catch (Exception ex)
             {
@@ -196,7 +196,7 @@ namespace SOLLANOR
         /// <returns>returns the optout count for emailid</returns>
         public static DataTable GetOptOutCountForEmailID(int emailID)
         {
-            DataTable photos = new DataTable("photos");
+            DataTable optOutCount = new DataTable("photos");
             SqlConnection cnn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -204,8 +204,8 @@ namespace SOLLANOR
                 dCmd.CommandType = CommandType.StoredProcedure;
                 dCmd.Parameters.AddWithValue("@EmailID", emailID);
                 SqlDataAdapter dDa = new SqlDataAdapter(dCmd);
-                dDa.Fill(photos);
-                return photos;
+                dDa.Fill(optOutCount);
+                return optOutCount;
             }
             catch (Exception ex)
             {
@@ -369,7 +369,7 @@ namespace SOLLANOR
         /// <returns>returns the profile template</returns>
         public static DataTable GetProfileTemplateForTemplatename(string templateName)
         {
-            DataTable Optout = new DataTable("Optout");
+            DataTable template = new DataTable("Optout");
             SqlConnection cnn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -377,8 +377,8 @@ namespace SOLLANOR
                 dCmd.CommandType = CommandType.StoredProcedure;
                 dCmd.Parameters.AddWithValue("@TemplateName", templateName);
                 SqlDataAdapter dDa = new SqlDataAdapter(dCmd);
-                dDa.Fill(Optout);
-                return Optout;
+                dDa.Fill(template);
+                return template;
             }
             catch (Exception ex)
             {

@@ -286,7 +286,7 @@ namespace SOLLANOR
         /// </summary>
         public static int InsertBuyAddonsTraans(int orderID, string cities, string state, string categories, string categorieIds, int userid, DateTime createdDate, int profileID, int cityAmount, string cityPrice, int industryAmount, string industryPrice, int cityCount, int industryCount, string searchcityState, string zipcodes)
         {
-            int displayOrder = 0;
+            int transID = 0;
             SqlConnection connection = ConnectionManager.Instance.GetSQLConnection();
 
             DataTable dt = new DataTable();
@@ -323,9 +323,9 @@ namespace SOLLANOR
                     // rows, reading Rows[0] throws, and the caller gets it as the plain Exception
                     // raised below. A DBNull in that cell also throws, because Convert.ToInt32
                     // does not map DBNull to zero.
-                    displayOrder = Convert.ToInt32(dt.Rows[0][0]);
+                    transID = Convert.ToInt32(dt.Rows[0][0]);
                 }
-                return displayOrder;
+                return transID;
             }
             catch (Exception ex)
             {
@@ -785,7 +785,7 @@ namespace SOLLANOR
         /// <returns>REturns datatable</returns>
         public static DataTable GetUserUrlSubmisssionReport(int profileID)
         {
-            DataTable appUsage = new DataTable("user");
+            DataTable submissionReport = new DataTable("user");
 
             SqlConnection connection = ConnectionManager.Instance.GetSQLConnection();
 
@@ -795,8 +795,8 @@ namespace SOLLANOR
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.Parameters.AddWithValue("@ProfileID", profileID);
                 SqlDataAdapter adapter = new SqlDataAdapter(myCommand);
-                adapter.Fill(appUsage);
-                return appUsage;
+                adapter.Fill(submissionReport);
+                return submissionReport;
             }
             catch (Exception ex)
             {
@@ -813,7 +813,7 @@ namespace SOLLANOR
         /// </summary>
         public static DataTable GetUserUrlSubmisssionDetailsByEngineID(int engineID)
         {
-            DataTable appUsage = new DataTable("user");
+            DataTable submissionDetails = new DataTable("user");
 
             SqlConnection connection = ConnectionManager.Instance.GetSQLConnection();
 
@@ -823,8 +823,8 @@ namespace SOLLANOR
                 myCommand.CommandType = CommandType.StoredProcedure;
                 myCommand.Parameters.AddWithValue("@EngineID", engineID);
                 SqlDataAdapter adapter = new SqlDataAdapter(myCommand);
-                adapter.Fill(appUsage);
-                return appUsage;
+                adapter.Fill(submissionDetails);
+                return submissionDetails;
             }
             catch (Exception ex)
             {

@@ -878,7 +878,7 @@ namespace SOLLANOR
         /// </summary>
         public static DataTable GetContactsbyHistoryID(int HistoryID, string pButtonType)
         {
-            DataTable dtModuleItems = new DataTable();
+            DataTable dtContacts = new DataTable();
             SqlConnection conSQL = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -887,8 +887,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@HistoryId", HistoryID);
                 cmd.Parameters.AddWithValue("@ButtonType", pButtonType);
                 SqlDataAdapter adp = new SqlDataAdapter(cmd);
-                adp.Fill(dtModuleItems);
-                return dtModuleItems;
+                adp.Fill(dtContacts);
+                return dtContacts;
             }
             catch (Exception ex)
             {

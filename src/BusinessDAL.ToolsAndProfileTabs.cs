@@ -762,15 +762,15 @@ namespace SOLLANOR
         public static DataTable GetProfileTabsByProfileID(int pProfileID)
         {
             SqlConnection sqlConn = ConnectionManager.Instance.GetSQLConnection();
-            DataTable tools = new DataTable();
+            DataTable profileTabs = new DataTable();
             try
             {
                 SqlCommand sqlcmd = new SqlCommand("usp_GetProfileTabsByProfileID", sqlConn);
                 sqlcmd.CommandType = CommandType.StoredProcedure;
                 sqlcmd.Parameters.AddWithValue("@ProfileID", pProfileID);
                 SqlDataAdapter da = new SqlDataAdapter(sqlcmd);
-                da.Fill(tools);
-                return tools;
+                da.Fill(profileTabs);
+                return profileTabs;
             }
             catch (Exception ex)
             {
@@ -791,7 +791,7 @@ namespace SOLLANOR
         public static DataTable GetProfileMastertabs(string pPageName)
         {
             SqlConnection sqlConn = ConnectionManager.Instance.GetSQLConnection();
-            DataTable tools = new DataTable();
+            DataTable masterTabs = new DataTable();
             try
             {
                 SqlCommand sqlcmd = new SqlCommand("usp_GetMasterTabs", sqlConn);
@@ -800,8 +800,8 @@ namespace SOLLANOR
                 // whatever form the procedure expects for that parameter.
                 sqlcmd.Parameters.AddWithValue("@PageNo", pPageName);
                 SqlDataAdapter da = new SqlDataAdapter(sqlcmd);
-                da.Fill(tools);
-                return tools;
+                da.Fill(masterTabs);
+                return masterTabs;
             }
             catch (Exception ex)
             {
@@ -857,7 +857,7 @@ namespace SOLLANOR
         public static DataTable GetUserSubscriptionsByType(int userID, int subscType)
         {
             SqlConnection sqlConn = ConnectionManager.Instance.GetSQLConnection();
-            DataTable tools = new DataTable();
+            DataTable userSubscriptions = new DataTable();
             try
             {
                 SqlCommand sqlcmd = new SqlCommand("Usp_GetUserSubscriptionsByType", sqlConn);
@@ -865,8 +865,8 @@ namespace SOLLANOR
                 sqlcmd.Parameters.AddWithValue("@UserID", userID);
                 sqlcmd.Parameters.AddWithValue("@SubscType", subscType);
                 SqlDataAdapter da = new SqlDataAdapter(sqlcmd);
-                da.Fill(tools);
-                return tools;
+                da.Fill(userSubscriptions);
+                return userSubscriptions;
             }
             catch (Exception ex)
             {
@@ -899,7 +899,7 @@ namespace SOLLANOR
         {
             SqlConnection sqlConn = ConnectionManager.Instance.GetSQLConnection();
             // The table name "business" has no effect on reading Rows[0][0] below.
-            DataTable tools = new DataTable("business");
+            DataTable userAddOns = new DataTable("business");
             int result = 0;
             try
             {
@@ -924,14 +924,14 @@ namespace SOLLANOR
                 // limit (year 1753) and throws at execution.
                 sqlcmd.Parameters.AddWithValue("@EndDate", endDate);
                 SqlDataAdapter da = new SqlDataAdapter(sqlcmd);
-                da.Fill(tools);
+                da.Fill(userAddOns);
                 // Only the first column of the first row is read. An empty result leaves the
                 // default of 0, so a caller cannot tell "no row" from a returned 0.
-                if (tools != null && tools.Rows.Count > 0)
+                if (userAddOns != null && userAddOns.Rows.Count > 0)
                 {
                     // Convert.ToInt32 throws if that cell is DBNull or a value that cannot convert
                     // to int.
-                    result = Convert.ToInt32(tools.Rows[0][0]);
+                    result = Convert.ToInt32(userAddOns.Rows[0][0]);
                 }
                 return result;
             }

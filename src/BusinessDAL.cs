@@ -370,15 +370,15 @@ namespace SOLLANOR
         {
             // The table name "indus" is only the DataTable name. The procedure takes no
             // parameters.
-            DataTable months = new DataTable("indus");
+            DataTable categorytable = new DataTable("indus");
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
                 SqlCommand sqlcommand = new SqlCommand("usp_GetMainIndustryCategories", conn);
                 sqlcommand.CommandType = CommandType.StoredProcedure;
                 SqlDataAdapter da = new SqlDataAdapter(sqlcommand);
-                da.Fill(months);
-                return months;
+                da.Fill(categorytable);
+                return categorytable;
             }
             catch (Exception ex)
             {

@@ -253,7 +253,7 @@ namespace SOLLANOR
         {
             // The result is the first column of the first row the procedure selects. If it returns
             // no rows, ExecuteScalar yields null and Convert.ToInt32 turns that into 0.
-            int totalCount = 0;
+            int schID = 0;
             SqlConnection con = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -274,8 +274,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@VerticalID", verticalID);
                 // Convert.ToInt32(null) is 0, so with no result set this method returns 0 rather
                 // than throwing.
-                totalCount = Convert.ToInt32(cmd.ExecuteScalar());
-                return totalCount;
+                schID = Convert.ToInt32(cmd.ExecuteScalar());
+                return schID;
             }
             catch (Exception ex)
             {
@@ -843,10 +843,10 @@ namespace SOLLANOR
             SqlConnection cnn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
-                SqlCommand cmdMessageList = new SqlCommand("Usp_GetTOP1ProfileBusinessUpdatesInfoByProfileID", cnn);
-                cmdMessageList.Parameters.AddWithValue("@ProfileID", profileID);
-                cmdMessageList.CommandType = CommandType.StoredProcedure;
-                SqlDataAdapter dap = new SqlDataAdapter(cmdMessageList);
+                SqlCommand cmdUpdatesInfo = new SqlCommand("Usp_GetTOP1ProfileBusinessUpdatesInfoByProfileID", cnn);
+                cmdUpdatesInfo.Parameters.AddWithValue("@ProfileID", profileID);
+                cmdUpdatesInfo.CommandType = CommandType.StoredProcedure;
+                SqlDataAdapter dap = new SqlDataAdapter(cmdUpdatesInfo);
                 dap.Fill(dattUpdatesInfo);
                 return dattUpdatesInfo;
             }
@@ -934,10 +934,10 @@ namespace SOLLANOR
             SqlConnection cnn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
-                SqlCommand cmdMessageList = new SqlCommand("Usp_GetBusinessUpdateDetailsBySchID", cnn);
-                cmdMessageList.Parameters.AddWithValue("@SchID", schID);
-                cmdMessageList.CommandType = CommandType.StoredProcedure;
-                SqlDataAdapter dap = new SqlDataAdapter(cmdMessageList);
+                SqlCommand cmdUpdatesInfo = new SqlCommand("Usp_GetBusinessUpdateDetailsBySchID", cnn);
+                cmdUpdatesInfo.Parameters.AddWithValue("@SchID", schID);
+                cmdUpdatesInfo.CommandType = CommandType.StoredProcedure;
+                SqlDataAdapter dap = new SqlDataAdapter(cmdUpdatesInfo);
                 dap.Fill(dattUpdatesInfo);
                 return dattUpdatesInfo;
             }

@@ -248,7 +248,6 @@ namespace SOLLANOR
                 sqlcommand.CommandText = "USP_UpdateCalendarFollowingEvents";
                 sqlcommand.Connection = sqlconnection;
                 sqlcommand.CommandType = CommandType.StoredProcedure;
-                sqlcommand.CommandType = CommandType.StoredProcedure;
                 sqlcommand.Parameters.AddWithValue("@ParentCalendarId", parentCalendarId);
                 // AddFlag is passed through as an int. Its meaning is decided by the stored
                 // procedure.

@@ -88,7 +88,7 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@user_id", user_id);
                 cmd.Parameters.AddWithValue("@profile_id", profile_id);
                 cmd.Parameters.AddWithValue("@TotalEmails", TotalEmails);
-                // The output parameter is declared BigInt, but line 87 narrows it to Int32. A
+                // The output parameter is declared BigInt, but it is read back as Int32. A
                 // value above int.MaxValue throws an OverflowException, and a DBNull value throws
                 // an InvalidCastException. Both are rethrown as a plain Exception.
                 cmd.Parameters.Add(new SqlParameter("@totalcount", SqlDbType.BigInt)).Direction = ParameterDirection.Output;
@@ -305,7 +305,7 @@ namespace SOLLANOR
         {
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
 
-            DataTable dtVerticalDomain = new DataTable();
+            DataTable dtBulletinCategories = new DataTable();
             try
             {
                 SqlCommand cmd = new SqlCommand("Usp_GetBulletinCategoriesByVertical", conn);
@@ -313,8 +313,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@ProfileID", profileID);
                 cmd.Parameters.AddWithValue("@ContentModule", contentModule);
                 SqlDataAdapter adapter = new SqlDataAdapter(cmd);
-                adapter.Fill(dtVerticalDomain);
-                return dtVerticalDomain;
+                adapter.Fill(dtBulletinCategories);
+                return dtBulletinCategories;
             }
             catch (Exception ex)
             {
@@ -425,8 +425,8 @@ namespace SOLLANOR
                 SqlCommand cmd = new SqlCommand("usp_GetVerticalDomain", conn);
                 cmd.CommandType = CommandType.StoredProcedure;
                 cmd.Parameters.AddWithValue("@Vertical", vertical);
-                string getVerticals = Convert.ToString(cmd.ExecuteScalar());
-                return getVerticals;
+                string verticalDomain = Convert.ToString(cmd.ExecuteScalar());
+                return verticalDomain;
             }
             catch (Exception ex)
             {
@@ -885,7 +885,7 @@ namespace SOLLANOR
 
         public static DataTable GetProfileAccessTypes(int profileId, string messageType)
         {
-            DataTable dtprofileModules = new DataTable();
+            DataTable dtprofileAccessTypes = new DataTable();
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -894,8 +894,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@ProfileId", profileId);
                 cmd.Parameters.AddWithValue("@MessageType", messageType);
                 SqlDataAdapter adapter = new SqlDataAdapter(cmd);
-                adapter.Fill(dtprofileModules);
-                return dtprofileModules;
+                adapter.Fill(dtprofileAccessTypes);
+                return dtprofileAccessTypes;
             }
             catch (Exception ex)
             {
@@ -1016,7 +1016,7 @@ namespace SOLLANOR
 
         public static DataTable GetCallModuleProfileImages(int userModuleId, string searchImage)
         {
-            DataTable dtUserProfileImages = new DataTable("CallModuleProfileImages");
+            DataTable dtCallModuleProfileImages = new DataTable("CallModuleProfileImages");
             SqlConnection conn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -1025,8 +1025,8 @@ namespace SOLLANOR
                 cmd.Parameters.AddWithValue("@UserModuleId", userModuleId);
                 cmd.Parameters.AddWithValue("@SearchImage", searchImage);
                 SqlDataAdapter adapter = new SqlDataAdapter(cmd);
-                adapter.Fill(dtUserProfileImages);
-                return dtUserProfileImages;
+                adapter.Fill(dtCallModuleProfileImages);
+                return dtCallModuleProfileImages;
             }
             catch (Exception ex)
             {

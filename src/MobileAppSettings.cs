@@ -20,11 +20,11 @@ namespace SOLLANOR
             SqlConnection _SqlConn = ConnectionManager.Instance.GetSQLConnection();
             try
             {
-                SqlCommand _SqlCmdGetProfile = new SqlCommand("M_GetAllCategories", _SqlConn);
+                SqlCommand _SqlCmdGetCategories = new SqlCommand("M_GetAllCategories", _SqlConn);
                 
-                _SqlCmdGetProfile.CommandType = CommandType.StoredProcedure;
+                _SqlCmdGetCategories.CommandType = CommandType.StoredProcedure;
                 
-                SqlDataAdapter _SqlDA = new SqlDataAdapter(_SqlCmdGetProfile);
+                SqlDataAdapter _SqlDA = new SqlDataAdapter(_SqlCmdGetCategories);
                 _SqlDA.Fill(dtCategories);
                 return dtCategories;
             }
@@ -74,11 +74,11 @@ namespace SOLLANOR
              SqlConnection _SqlConn = ConnectionManager.Instance.GetSQLConnection();
              try
              {
-                 SqlCommand SqlCmdGetProfile = new SqlCommand("usp_M_GetMobileSettings", _SqlConn);
-                 SqlCmdGetProfile.Parameters.AddWithValue("@User_ID", pUserID);
-                 SqlCmdGetProfile.CommandType = CommandType.StoredProcedure;
+                 SqlCommand SqlCmdGetSettings = new SqlCommand("usp_M_GetMobileSettings", _SqlConn);
+                 SqlCmdGetSettings.Parameters.AddWithValue("@User_ID", pUserID);
+                 SqlCmdGetSettings.CommandType = CommandType.StoredProcedure;
 
-                 SqlDataAdapter _SqlDA = new SqlDataAdapter(SqlCmdGetProfile);
+                 SqlDataAdapter _SqlDA = new SqlDataAdapter(SqlCmdGetSettings);
                  _SqlDA.Fill(dtGetMobileSettings);
                  return dtGetMobileSettings;
              }

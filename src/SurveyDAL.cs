@@ -213,7 +213,7 @@ namespace SOLLANOR
         /// </summary>
         public static int Copy_Survey(int UserID, int SurveyID, string SurveyName)
         {
-            int QID = 0;
+            int newSID = 0;
             SqlConnection cnSql = ConnectionManager.Instance.GetSQLConnection();
             try
             {
@@ -224,8 +224,8 @@ namespace SOLLANOR
                 cmdsql.Parameters.AddWithValue("@SurveyID", SurveyID);
                 cmdsql.Parameters.AddWithValue("@SurveyName", SurveyName);
 
-                QID = Convert.ToInt32(cmdsql.ExecuteScalar());
-                return QID;
+                newSID = Convert.ToInt32(cmdsql.ExecuteScalar());
+                return newSID;
             }
             catch (Exception ex) { throw new Exception(ex.Message); }
             finally
