@@ -45,8 +45,8 @@ namespace SOLLANOR
             }
             finally
             {
-                // This runs on every path, including the early return inside the try block and the
-                // rethrow, so the connection is always handed back to ConnectionManager.
+                // This runs on every path, including the rethrow, so the connection is always
+                // handed back to ConnectionManager.
                 ConnectionManager.Instance.ReleaseSQLConnection(con);
             }
         }
